@@ -416,6 +416,7 @@ namespace CalteBex
                 return true;
 
             m_bPrimaryAxis						= false;
+            totalNPoints						= 0;
 
             CRange		rc = null;
             foreach (CRenderObj pObj in m_ListObjs)

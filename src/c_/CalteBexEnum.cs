@@ -305,7 +305,8 @@ namespace CalteBex
         TL2BR = 6,
         TR2BL = 7,
         BL2TR = 8,
-        BR2TL = 9
+        BR2TL = 9,
+        Frame = 10
         };
      
     /// Tick type
@@ -365,5 +366,27 @@ namespace CalteBex
     }; 
 
 
+
+    public enum DrawingMode : uint
+    {
+        BY_ALLOW_PICK = CRenderSetting.modeCursorOn,
+        BY_RANGE_SET = CRenderSetting.modeAutoScale,
+        BY_LOG_X = CRenderSetting.modeXLog,
+        BY_LOG_Y = CRenderSetting.modeYLog,
+        BY_REVERSE_X = CRenderSetting.modeXReverse,
+        BY_REVERSE_Y = CRenderSetting.modeYReverse
+    };
+
+    public enum CurveMode : uint
+    {
+        BY_XYAXIS_SECONDARY = CCurveProperty.modeSecondAxis
+    };
+
+    /// the "no value" marker
+    public class BYConstants
+    {
+        public const double BYUNDEFINEDDOUBLE = -999.25;
+        public const float BYUNDEFINEDFLOAT = -999.25f;
+    };
 
 }//! end of namespace

@@ -53,6 +53,15 @@ namespace CalteBex
         private PointF ptw;
 		private MenuItem PickAsData;
 
+		public CalteBexCtrl()
+		{
+			InitializeComponent();
+			m_nScene = new CScene();
+			m_bRedisplay = true;
+			m_nStartPoint.X = -999;
+			m_nStartPoint.Y = -999;
+		}
+
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>

@@ -227,6 +227,17 @@ namespace CalteBex
 			Dirty = true;
 		}
 
+		public void Move(double dx, double dy)
+		{
+			for (int i = 0; i < m_nNumberOfPoints; i++)
+			{
+				m_px[i] += dx;
+				m_py[i] += dy;
+			}
+			m_nStartValue += dx;
+			Dirty = true;
+		}
+
 		public bool AddItem(CDrawItem item)
 		{
 			if (m_ListDrawItems == null)
