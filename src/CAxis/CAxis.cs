@@ -1039,7 +1039,7 @@ namespace CalteBex
 			{
 				RenderNumbericHorizontal(dataSet, p, pen);
 			}
-			else
+			else if(m_nAnnotation != null)
 			{
 				length = (Int32)m_nMax - (Int32)m_nMin +1;
       

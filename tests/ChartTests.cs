@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CalteBex.Tests
+{
+	public class ChartTests
+	{
+		[Fact]
+		public void PaintsEachCurveWhereItsValuesLie()
+		{
+			CalteBexCtrl ctrl = Ui.NewChart();
+			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 50, 40)));
+			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 90, 30)));
+			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 30, 50 + 40 * Math.Sin(3))));
+			Assert.False(Ui.Dark(ctrl, Ui.At(ctrl, 30, 20)));
+			ctrl.FindForm().Close();
+		}
+
+		[Fact]
+		public void RangeTakesInEveryPrimaryCurve()
+		{
+			CScene scene = new CScene();
+			scene.CreateCurve("a", 0, 1, new double[] {1, 2, 3});
+			scene.CreateCurve("b", new double[] {-5, 1}, new double[] {10, -4});
+			scene.CalculateRange();
+			Assert.Equal(new double[] {-5, 2, -4, 10}, new double[] {scene.hAxis.Minimum, scene.hAxis.Maximum, scene.vAxis.Minimum, scene.vAxis.Maximum});
+		}
+
+		[Fact]
+		public void FlatCurveGetsARangeAroundItsValue()
+		{
+			CScene zero = new CScene();
+			zero.CreateCurve("z", 0, 1, new double[] {0, 0});
+			zero.CalculateRange();
+			Assert.Equal(new double[] {-1, 1}, new double[] {zero.vAxis.Minimum, zero.vAxis.Maximum});
+			CScene five = new CScene();
+			five.CreateCurve("f", 0, 1, new double[] {5, 5});
+			five.CalculateRange();
+			Assert.Equal(4.75, five.vAxis.Minimum, 9);
+			Assert.Equal(5.25, five.vAxis.Maximum, 9);
+		}
+
+		[Fact]
+		public void TickValuesStepThroughTheAxisRange()
+		{
+			CAxis axis = new CAxis();
+			axis.SetLocation(new Rectangle(0, 0, 500, 20));
+			axis.Minimum = 3;
+			axis.Maximum = 97;
+			axis.GetScale();
+			List<double> ticks = new List<double>();
+			for (double f = axis.GetFirstTick(); f != BYConstants.BYUNDEFINEDDOUBLE; f = axis.GetNextTick())
+				ticks.Add(f);
+			Assert.Equal(new double[] {25, 50, 75}, ticks);
+		}
+
+		[Fact]
+		public void ZoomOutStepsBackOneLevelAndResetRestoresTheWholeRange()
+		{
+			CalteBexCtrl ctrl = Ui.NewChart();
+			double[] whole = {ctrl.hAxis.Minimum, ctrl.hAxis.Maximum, ctrl.vAxis.Minimum, ctrl.vAxis.Maximum};
+			ctrl.Action(11);
+			Ui.Drag(ctrl, Ui.At(ctrl, 20, 80), Ui.At(ctrl, 60, 30));
+			double[] first = {ctrl.hAxis.Minimum, ctrl.hAxis.Maximum, ctrl.vAxis.Minimum, ctrl.vAxis.Maximum};
+			Assert.InRange(first[0], 19, 21);
+			Assert.InRange(first[1], 59, 61);
+			Assert.InRange(first[2], 29, 31);
+			Assert.InRange(first[3], 79, 81);
+			ctrl.Action(11);
+			Ui.Drag(ctrl, Ui.At(ctrl, 30, 70), Ui.At(ctrl, 40, 50));
+			Assert.InRange(ctrl.hAxis.Maximum, 39, 41);
+			ctrl.Action(12);
+			Assert.Equal(first, new double[] {ctrl.hAxis.Minimum, ctrl.hAxis.Maximum, ctrl.vAxis.Minimum, ctrl.vAxis.Maximum});
+			ctrl.Action(13);
+			Ui.Paint(ctrl);
+			Assert.Equal(whole, new double[] {ctrl.hAxis.Minimum, ctrl.hAxis.Maximum, ctrl.vAxis.Minimum, ctrl.vAxis.Maximum});
+			ctrl.FindForm().Close();
+		}
+	}
+}
