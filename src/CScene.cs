@@ -421,6 +421,8 @@ namespace CalteBex
             CRange		rc = null;
             foreach (CRenderObj pObj in m_ListObjs)
             {
+                if (pObj is CDrawItem)
+                    continue;
                 if (typeof(CPointSet) == pObj.GetType())
                 {
                     totalNPoints+= ((CPointSet)pObj).NumberOfPoints;
@@ -442,6 +444,8 @@ namespace CalteBex
 
                 foreach (CRenderObj pObj in m_ListObjs)
                 {
+                    if (pObj is CDrawItem)
+                        continue;
                     CCurveProperty pProp = (CCurveProperty)pObj.Property;
                     if (!pProp.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY))
                     {
@@ -487,6 +491,8 @@ namespace CalteBex
             m_bSecondaryAxis					= false;
             foreach (CRenderObj pObj in m_ListObjs)
             {
+                if (pObj is CDrawItem)
+                    continue;
                 CCurveProperty pProp = (CCurveProperty)pObj.Property;
                 if (pProp.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY))
                 {
@@ -504,6 +510,8 @@ namespace CalteBex
 
                 foreach (CRenderObj pObj in m_ListObjs)
                 {
+                    if (pObj is CDrawItem)
+                        continue;
                     CCurveProperty pProp = (CCurveProperty)pObj.Property;
                     if (pProp.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY))
                     {
@@ -2460,8 +2468,8 @@ namespace CalteBex
                 sampleInterval					= 1;
 
             pCurve.SampleInterval				= sampleInterval;
-            pCurve.SetData(yp);
             pCurve.StartValue					= start;
+            pCurve.SetData(yp);
             pCurve.Name							= name;
             AddObject(pCurve);
 

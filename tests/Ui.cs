@@ -92,7 +92,8 @@ namespace CalteBex.Tests
 		{
 			return f =>
 			{
-				Find<ComboBox>(f, c => c.Name == "" && c.DropDownStyle == ComboBoxStyle.DropDown && c.Parent == f && c.Text != "").Text = name;
+				Label label = Find<Label>(f, c => c.Text == "File name:");
+				Find<ComboBox>(f, c => Math.Abs(c.Top - label.Top) < 10).Text = name;
 				Press(f, f.Text == "Save" || f.Text.StartsWith("Save") ? "Save" : "Open");
 			};
 		}

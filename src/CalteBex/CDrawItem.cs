@@ -1,12 +1,14 @@
 using System;
 using System.Drawing;
+using System.Runtime.Serialization;
 
 namespace CalteBex
 {
     /// <summary>
     /// Summary description for CDrawItem.
     /// </summary>
-    public class CDrawItem : CPointSet
+    [Serializable]
+    public class CDrawItem : CPointSet, ISerializable
     {
         int m_nIndex = -1;	// Index of this Drawitem in m_pDrawArray
 
@@ -146,7 +148,8 @@ namespace CalteBex
            
                     y = worldRect.Top;
                     y1 = worldRect.Bottom;
-                    x = x1 = pSetting.WX2SX(m_nPosition[0]);
+                    x = pSetting.WX2SX(m_nPosition[0]);
+                    x1 = pSetting.WX2SX(m_nPosition[2]);
 
                     p[0].X = x;
                     p[0].Y = y;
@@ -172,7 +175,8 @@ namespace CalteBex
                     break;
 
                 case BYDrawItemType.HorizontalStrip:
-                    y = y1 = pSetting.WY2SY(m_nPosition[1]);
+                    y = pSetting.WY2SY(m_nPosition[1]);
+                    y1 = pSetting.WY2SY(m_nPosition[3]);
                     x = worldRect.Left;
                     x1 = worldRect.Right;
 
@@ -255,6 +259,27 @@ namespace CalteBex
                     }
                     break;
             }
+        }
+
+        protected CDrawItem(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            m_nType = (BYDrawItemType)info.GetInt32("Type");
+            m_nIndex = info.GetInt32("Index");
+            m_nPosition = (float[])info.GetValue("Position", typeof(float[]));
+            labelOn = info.GetBoolean("LabelOn");
+            worldRect = (RectangleF)info.GetValue("WorldRect", typeof(RectangleF));
+            pProp = (CCurveProperty)m_nProperty;
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Type", (int)m_nType);
+            info.AddValue("Index", m_nIndex);
+            info.AddValue("Position", m_nPosition);
+            info.AddValue("LabelOn", labelOn);
+            info.AddValue("WorldRect", worldRect);
         }
 
         internal int HitEdgeTest(CRenderSetting pSetting, Point pt)

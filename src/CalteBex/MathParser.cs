@@ -576,7 +576,9 @@ namespace CalteBex
             for (; k < nTBP; k++)
             {
                 l = m_pTBP[k].m_nMaxArg - 1;
-                m_pTBP[k].m_nArg[l] = m_pTBP[k + 1].m_nArg[0];
+                m_pTBP[k].m_nArg[l].m_strName = m_pTBP[k + 1].m_nArg[0].m_strName;
+                m_pTBP[k].m_nArg[l].m_nId = m_pTBP[k + 1].m_nArg[0].m_nId;
+                m_pTBP[k].m_nArg[l].m_nValue = m_pTBP[k + 1].m_nArg[0].m_nValue;
             }
 
             if (SubExpr != null && SubExpr != "")

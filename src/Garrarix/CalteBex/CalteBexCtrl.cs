@@ -1746,7 +1746,7 @@ namespace CalteBex
 						math.ParseMathExpress(cFuncX, 1, wVariables, ref time, true);
 						for(int i=0; i<num2; i++)
                         {
-							wVariables[0] = i*sampleInt;
+							wVariables[0] = start + i*sampleInt;
 							FuncX[i] = math.Evaluate(wVariables);
 						}
 					}

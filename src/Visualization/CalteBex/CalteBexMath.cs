@@ -28,7 +28,7 @@ namespace CalteBex
 		public CMathVar[]		m_nArg = new CMathVar[2];
 		public string			m_strFunz = null;
 		public MathOperator		m_nOperator;
-		public int				m_nArgOf;
+		public int				m_nArgOf = -1;
 		public int				m_nIndArg;
 		public int				m_nIndex;
 		public int				m_nLevel;
