@@ -43,7 +43,7 @@ namespace CalteBex.Tests
 		}
 
 		// runs the action while each modal form that shows is handed, in turn, to the next answer;
-		// returns the texts of the message boxes that showed
+		// message boxes are closed; returns the texts of the message boxes that showed
 		public static List<string> Run(Action action, params Action<Form>[] answers)
 		{
 			List<string> messages = new List<string>();
@@ -53,7 +53,9 @@ namespace CalteBex.Tests
 			Form last = null;
 			timer.Tick += delegate
 			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
+				ArrayList forms = new ArrayList(Application.OpenForms);
+				forms.Reverse();
+				foreach (Form f in forms)
 				{
 					if (!f.Modal || f == last || !f.Visible)
 						continue;
@@ -61,10 +63,8 @@ namespace CalteBex.Tests
 					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 					if (text != null)
 						messages.Add((string)text.GetValue(f));
-					if (queue.Count > 0)
-						queue.Dequeue()(f);
-					else
-						f.Close();
+					Action<Form> answer = text == null && queue.Count > 0 ? queue.Dequeue() : (Action<Form>)(g => g.Close());
+					f.BeginInvoke(new Action(() => answer(f)));
 					break;
 				}
 			};

@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+109a15d41c450b83ddfd9b3531c5b947b67c8036")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+2710cefea62fa8ba78c8d651d4a6e16ceaa05ea7")]
 [assembly: System.Reflection.AssemblyProductAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyTitleAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
