@@ -810,7 +810,7 @@ namespace CalteBex
 
         public bool SaveImage(String strFileName)
         {
-            int delimitPos = strFileName.IndexOf('.');
+            int delimitPos = strFileName.LastIndexOf('.');
             if (delimitPos == -1)
                 return false;
 

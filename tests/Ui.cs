@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using CalteBex;
@@ -13,6 +14,12 @@ namespace CalteBex.Tests
 	// Drives the chart as a user does: the host form of the example, mouse events, and answers to modal dialogs.
 	static class Ui
 	{
+		// Mono's file dialog starts in the desktop folder and complains where there is none
+		static Ui()
+		{
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+		}
+
 		// the example's host: a form filled by one chart with an evenly sampled curve and an x-y curve
 		public static CalteBexCtrl NewChart(bool withCurves = true)
 		{
@@ -43,7 +50,7 @@ namespace CalteBex.Tests
 		}
 
 		// runs the action while each modal form that shows is handed, in turn, to the next answer;
-		// message boxes are closed; returns the texts of the message boxes that showed
+		// message boxes are closed; returns the title of each form and the text of each message box that showed
 		public static List<string> Run(Action action, params Action<Form>[] answers)
 		{
 			List<string> messages = new List<string>();
@@ -61,8 +68,7 @@ namespace CalteBex.Tests
 						continue;
 					last = f;
 					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-					if (text != null)
-						messages.Add((string)text.GetValue(f));
+					messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
 					Action<Form> answer = text == null && queue.Count > 0 ? queue.Dequeue() : (Action<Form>)(g => g.Close());
 					f.BeginInvoke(new Action(() => answer(f)));
 					break;
@@ -112,6 +118,24 @@ namespace CalteBex.Tests
 					return inner;
 			}
 			return null;
+		}
+
+		// clicks an item of the control's context menu
+		public static void Menu(CalteBexCtrl ctrl, string text)
+		{
+			foreach (MenuItem m in ctrl.ContextMenu.MenuItems)
+				if (m.Text == text)
+					m.PerformClick();
+		}
+
+		// holds the Ctrl key down in Mono's keyboard state, or lets it go
+		public static void HoldCtrl(bool down)
+		{
+			Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			object driver = xplat.GetField("driver", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			object keyboard = driver.GetType().GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(driver);
+			byte[] state = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+			state[(int)Keys.ControlKey] = (byte)(down ? 0x80 : 0);
 		}
 
 		public static void Mouse(CalteBexCtrl ctrl, string what, MouseButtons button, int x, int y)

@@ -39,7 +39,7 @@ namespace CalteBex.Tests
 					stillOpen = f is AxisDlg && f.Visible;
 					Ui.Press(f, "Cancel");
 				});
-			Assert.Equal(new[] {"Wrong data range!"}, messages);
+			Assert.Equal(new[] {"Axis Property", "Wrong data range!", "Axis Property"}, messages);
 			Assert.True(stillOpen);
 			ctrl.FindForm().Close();
 		}

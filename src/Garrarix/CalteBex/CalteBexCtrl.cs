@@ -1197,6 +1197,7 @@ namespace CalteBex
                             double dx = 0;
                             double dy = 0;
                             this.CalculateMove(m_nPrevPoint, myPt, ref dx, ref dy);
+                            m_nPrevPoint = myPt;
                             uint nMode = Scene.RenderSetting.Mode;
                             if (nMode != 6u)
                             {
