@@ -368,5 +368,104 @@ namespace CalteBex.Tests
 			Assert.InRange(ctrl.Scene.CursorPoint.Y, 34, 36);
 			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 25, 20)));
 		}
+
+		void Click(Point p)
+		{
+			Ui.Mouse(ctrl, "MouseDown", MouseButtons.Left, p.X, p.Y);
+			Ui.Mouse(ctrl, "MouseUp", MouseButtons.Left, p.X, p.Y);
+		}
+
+		// a double-click presses twice, then reports the double-click
+		void DoubleClick(Point p)
+		{
+			Click(p);
+			Click(p);
+			Ui.Mouse(ctrl, "DoubleClick", MouseButtons.Left, p.X, p.Y);
+		}
+
+		[Fact]
+		public void IntegrateTakesWholeCurvesOrThePickedArea()
+		{
+			Import(dlg => {});
+			Assert.Equal(new[] {"time: 4.5\na: 10.5\nb: 42.5\n"}, Ui.Run(() => ctrl.Action(18)));
+			ctrl.Action(14);
+			Click(Ui.At(ctrl, 0.9, 5));
+			Click(Ui.At(ctrl, 2.1, 12));
+			DoubleClick(Ui.At(ctrl, 2, 3));
+			Assert.Equal(pickingFlags.pickingNothing, ctrl.Scene.m_nPickingMode);
+			Assert.Equal(new[] {"time: 1.5\na: 3\nb: 17.5\n"}, Ui.Run(() => ctrl.Action(18)));
+		}
+
+		[Fact]
+		public void CorrelationOfTheTwoPickedCurves()
+		{
+			Import(dlg => {});
+			Assert.Equal(new[] {"Please pick two curves as data first."}, Ui.Run(() => ctrl.Action(6)));
+			Pick("a", "b");
+			Assert.Equal(new[] {"a and b: -0.625543"}, Ui.Run(() => ctrl.Action(6)));
+		}
+
+		[Fact]
+		public void AddGradientMakesADerivativeCurveOfEachCurve()
+		{
+			Import(dlg => {});
+			ctrl.Action(5);
+			CPointSet gradient = (CPointSet)ctrl.GetObject("a gradient");
+			Assert.Equal(new double[] {0, 1, 2, 3}, gradient.X);
+			Assert.Equal(new double[] {1, 1.5, 3, 4}, gradient.Y);
+			Assert.NotNull(ctrl.GetObject("b gradient"));
+		}
+
+		[Fact]
+		public void AddNoiseStaysWithinFivePercentOfTheRange()
+		{
+			ctrl = Ui.NewChart();
+			RightClickOn("points", 2);
+			Ui.Menu(ctrl, "Add Noise");
+			double[] y = ((CPointSet)ctrl.GetObject("points")).Y;
+			double[] before = {20, 60, 40, 80, 30};
+			Assert.All(Enumerable.Range(0, 5), i => Assert.InRange(y[i] - before[i], -3, 3));
+			Assert.NotEqual(before, y);
+		}
+
+		[Fact]
+		public void SmoothAveragesEachInnerPointWithItsNeighbours()
+		{
+			ctrl = Ui.NewChart();
+			RightClickOn("points", 2);
+			Ui.Menu(ctrl, "Smooth");
+			Assert.Equal(new double[] {20, 40, 60, 50, 30}, ((CPointSet)ctrl.GetObject("points")).Y);
+		}
+
+		void GenerateFromPoints(string name, bool xy)
+		{
+			Ui.Run(() => ctrl.Action(22), f =>
+			{
+				FuncXDlg dlg = (FuncXDlg)f;
+				dlg.radioBtnPick.Checked = true;
+				dlg.radioBtnXY.Checked = xy;
+				dlg.radioBtnSample.Checked = !xy;
+				dlg.txtName.Text = name;
+				Ui.Press(f, "OK");
+			});
+			Click(Ui.At(ctrl, 10, 20));
+			Click(Ui.At(ctrl, 50, 60));
+			DoubleClick(Ui.At(ctrl, 90, 30));
+		}
+
+		[Fact]
+		public void GenerateCurveFromPickedPoints()
+		{
+			ctrl = Ui.NewChart();
+			GenerateFromPoints("xy", true);
+			CPointSet xy = (CPointSet)ctrl.GetObject("xy");
+			Assert.Equal(new double[] {10, 50, 90}, xy.X.Select(v => Math.Round(v)));
+			Assert.Equal(new double[] {20, 60, 30}, xy.Y.Select(v => Math.Round(v)));
+			Assert.Empty(ctrl.Scene.m_SelPts);
+			GenerateFromPoints("sampled", false);
+			CPointSet sampled = (CPointSet)ctrl.GetObject("sampled");
+			Assert.Equal(new double[] {10, 11, 12}, sampled.X.Select(v => Math.Round(v)));
+			Assert.Equal(new double[] {20, 60, 30}, sampled.Y.Select(v => Math.Round(v)));
+		}
 	}
 }

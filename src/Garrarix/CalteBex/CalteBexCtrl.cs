@@ -244,11 +244,13 @@ namespace CalteBex
             ModifyCurve.Click += new System.EventHandler(this.ModifyCurve_Click);
             AddNoise.Index = 4;
             AddNoise.Text = "Add Noise";
+            AddNoise.Click += new System.EventHandler(this.addNoiseToolStripMenuItem_Click);
             DeleteCurve.Index = 5;
             DeleteCurve.Text = "Delete Curve";
             DeleteCurve.Click += new System.EventHandler(this.DeleteCurve_Click);
             Smooth.Index = 6;
             Smooth.Text = "Smooth";
+            Smooth.Click += new System.EventHandler(this.smoothToolStripMenuItem_Click);
             this.AllowDrop = true;
             this.Name = "CalteBexCtrl";
             this.Size = new System.Drawing.Size(268, 174);
@@ -272,6 +274,7 @@ namespace CalteBex
 		bool m_bLoading;
 
 		int m_nAnnotation;
+		string m_strPickedName;
 
 		public CScene Scene
 		{
@@ -1391,10 +1394,28 @@ namespace CalteBex
 
 		private void addNoiseToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			CPointSet pCurve = Scene.Cursor.m_pCur;
+			CSimpleStatistics wStats = new CSimpleStatistics();
+			string wStatistics = "";
+			pCurve.GetStatistics(wStats, ref wStatistics);
+			double amplitude = 0.05 * (wStats.m_nMax - wStats.m_nMin);
+			Random rnd = new Random();
+			for(int i=0; i<pCurve.NumberOfPoints; i++)
+				pCurve.Y[i] += (2 * rnd.NextDouble() - 1) * amplitude;
+			pCurve.Dirty = true;
+			Scene.Dirty = true;
+			Invalidate();
 		}
 
 		private void smoothToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			CPointSet pCurve = Scene.Cursor.m_pCur;
+			double[] y = (double[])pCurve.Y.Clone();
+			for(int i=1; i<y.Length-1; i++)
+				pCurve.Y[i] = (y[i-1] + y[i] + y[i+1]) / 3;
+			pCurve.Dirty = true;
+			Scene.Dirty = true;
+			Invalidate();
 		}
 
 		bool AddAnnotation(Graphics gs, Point myPt)
@@ -1651,6 +1672,23 @@ namespace CalteBex
 
 		private void AddGradient_Click(object sender, EventArgs e)
 		{
+			ArrayList curves = Scene.selCur.Count != 0 ? Scene.selCur : Scene.CurvesList;
+			foreach(CPointSet pCurve in curves)
+			{
+				int n = pCurve.NumberOfPoints;
+				double[] x = pCurve.X;
+				double[] y = pCurve.Y;
+				double[] dydx = new double[n];
+				// central differences inside, one-sided at the two ends
+				for(int i=0; i<n; i++)
+				{
+					int i0 = Math.Max(i-1, 0);
+					int i1 = Math.Min(i+1, n-1);
+					dydx[i] = (y[i1] - y[i0]) / (x[i1] - x[i0]);
+				}
+				Scene.CreateCurve(pCurve.Name + " gradient", x, dydx);
+			}
+			Invalidate();
 		}
 
 		private void AddAnnotation2_Click(object sender, EventArgs e)
@@ -1660,6 +1698,27 @@ namespace CalteBex
 
 		private void Correlation_Click(object sender, EventArgs e)
 		{
+			if(Scene.selCur.Count < 2)
+			{
+				MessageBox.Show("Please pick two curves as data first.", "Correlation");
+				return;
+			}
+			CPointSet a = (CPointSet)Scene.selCur[0];
+			CPointSet b = (CPointSet)Scene.selCur[1];
+			int i, n = Math.Min(a.NumberOfPoints, b.NumberOfPoints);
+			double meanA = 0, meanB = 0, sAB = 0, sAA = 0, sBB = 0;
+			for(i=0; i<n; i++)
+			{
+				meanA += a.Y[i] / n;
+				meanB += b.Y[i] / n;
+			}
+			for(i=0; i<n; i++)
+			{
+				sAB += (a.Y[i] - meanA) * (b.Y[i] - meanB);
+				sAA += (a.Y[i] - meanA) * (a.Y[i] - meanA);
+				sBB += (b.Y[i] - meanB) * (b.Y[i] - meanB);
+			}
+			MessageBox.Show(a.Name + " and " + b.Name + ": " + (sAB / Math.Sqrt(sAA * sBB)).ToString("g6"), "Correlation");
 		}
 
 		private void GenerateCurve_Click(object sender, EventArgs e)
@@ -1756,6 +1815,8 @@ namespace CalteBex
 					}
 					else if(dlg.radioBtnPick.Checked)
 					{
+						m_strPickedName = dlg.txtName.Text;
+						Scene.m_SelPts.Clear();
 						if(dlg.radioBtnSample.Checked)
 							Scene.m_nPickingMode = pickingFlags.pickingPointY;
 						else if(dlg.radioBtnXY.Checked)
@@ -1850,16 +1911,73 @@ namespace CalteBex
 
         private void OnDoubleClick(object sender, System.EventArgs e)
         {
-            if (Scene.m_nPickingMode == pickingFlags.pickingCurveGen)
+            if (Scene.m_nPickingMode == pickingFlags.pickingPointXY || Scene.m_nPickingMode == pickingFlags.pickingPointY)
+                CreatePickedCurve();
+            if (Scene.m_nPickingMode == pickingFlags.pickingCurveGen || Scene.m_nPickingMode == pickingFlags.pickingArea)
                 Scene.m_nPickingMode = pickingFlags.pickingNothing;
+        }
+
+        // the curve of the points picked after Generate Curve, less the double-click's second press
+        void CreatePickedCurve()
+        {
+            Scene.m_SelPts.RemoveAt(Scene.m_SelPts.Count - 1);
+            int n = Scene.m_SelPts.Count;
+            double[] xp = new double[n];
+            double[] yp = new double[n];
+            for (int i = 0; i < n; i++)
+            {
+                Scene.RenderSetting.Screen2World((Point)Scene.m_SelPts[i], ref ptw);
+                xp[i] = ptw.X;
+                yp[i] = ptw.Y;
+            }
+            if (Scene.m_nPickingMode == pickingFlags.pickingPointXY)
+                Scene.CreateCurve(m_strPickedName, xp, yp);
+            else
+                Scene.CreateCurve(m_strPickedName, xp[0], Scene.SampleInterval, yp);
+            Scene.m_SelPts.Clear();
+            Scene.m_nPickingMode = pickingFlags.pickingNothing;
+            Scene.Dirty = true;
+            Invalidate();
         }
 
 		private void PickingArea_Click(object sender, EventArgs e)
 		{
+			Scene.m_SelPts.Clear();
+			Scene.m_nPickingMode = pickingFlags.pickingArea;
 		}
 
 		private void Integrate_Click(object sender, EventArgs e)
 		{
+			if(Scene.CurvesList.Count == 0)
+				return;
+			// the x-span of the picked area, when one has been outlined
+			double xMin = double.MinValue;
+			double xMax = double.MaxValue;
+			if(Scene.m_SelPts.Count >= 2)
+			{
+				xMin = double.MaxValue;
+				xMax = double.MinValue;
+				foreach(Point pt in Scene.m_SelPts)
+				{
+					Scene.RenderSetting.Screen2World(pt, ref ptw);
+					xMin = Math.Min(xMin, ptw.X);
+					xMax = Math.Max(xMax, ptw.X);
+				}
+			}
+			string strMsg = "";
+			foreach(CPointSet pCurve in Scene.CurvesList)
+			{
+				double sum = 0;
+				for(int i=1; i<pCurve.NumberOfPoints; i++)
+				{
+					double x0 = pCurve.X[i-1];
+					double x1 = pCurve.X[i];
+					if(Math.Min(x0, x1) >= xMin && Math.Max(x0, x1) <= xMax)
+						sum += (x1 - x0) * (pCurve.Y[i-1] + pCurve.Y[i]) / 2;
+				}
+				strMsg += pCurve.Name + ": " + sum.ToString("g6") + "\n";
+			}
+			MessageBox.Show(strMsg, "Integrate");
 		}
 	}
 }

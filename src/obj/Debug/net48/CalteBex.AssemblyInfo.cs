@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+9efc74cb530c83979044ade1715395b91077938f")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+d4bea84c74df9f48999dc828a38e2f8fc8fcdabb")]
 [assembly: System.Reflection.AssemblyProductAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyTitleAttribute("CalteBex")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
