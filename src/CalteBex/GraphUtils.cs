@@ -8,10 +8,11 @@ namespace CalteBex
 	/// </summary>
 	internal class GraphUtils
 	{
-		// draws the symbol centred on pt: outlines with the pen, filled shapes with the brush
+		// draws the symbol centred on pt, reaching size pixels out as CPointSet.DrawSymbols does:
+		// outlines with the pen, filled shapes with the brush
 		public static void DrawSymbol(Graphics g, Point pt, BYSymbol symbol, Pen pen, Brush brush, int size)
 		{
-			int h = size/2 > 0 ? size/2 : 1;
+			int h = size;
 			Rectangle rc = new Rectangle(pt.X - h, pt.Y - h, 2*h, 2*h);
 			Point[] triangle = {new Point(pt.X, pt.Y - h), new Point(pt.X + h, pt.Y + h), new Point(pt.X - h, pt.Y + h)};
 			Point[] diamond = {new Point(pt.X, pt.Y - h), new Point(pt.X + h, pt.Y), new Point(pt.X, pt.Y + h), new Point(pt.X - h, pt.Y)};
