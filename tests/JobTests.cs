@@ -223,9 +223,7 @@ namespace CalteBex.Tests
 			foreach (string name in names)
 			{
 				CPointSet curve = (CPointSet)ctrl.GetObject(name);
-				Point p = Ui.At(ctrl, curve.X[1], curve.Y[1]);
-				Ui.Mouse(ctrl, "MouseDown", MouseButtons.Left, p.X, p.Y);
-				Ui.Mouse(ctrl, "MouseUp", MouseButtons.Left, p.X, p.Y);
+				Click(Ui.At(ctrl, curve.X[1], curve.Y[1]));
 			}
 			Ui.HoldCtrl(false);
 			Ui.Mouse(ctrl, "DoubleClick", MouseButtons.Left, 0, 0);

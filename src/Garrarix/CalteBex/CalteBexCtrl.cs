@@ -1936,7 +1936,6 @@ namespace CalteBex
                 Scene.CreateCurve(m_strPickedName, xp[0], Scene.SampleInterval, yp);
             Scene.m_SelPts.Clear();
             Scene.m_nPickingMode = pickingFlags.pickingNothing;
-            Scene.Dirty = true;
             Invalidate();
         }
 
@@ -1948,7 +1947,8 @@ namespace CalteBex
 
 		private void Integrate_Click(object sender, EventArgs e)
 		{
-			if(Scene.CurvesList.Count == 0)
+			ArrayList curves = Scene.CurvesList;
+			if(curves.Count == 0)
 				return;
 			// the x-span of the picked area, when one has been outlined
 			double xMin = double.MinValue;
@@ -1965,7 +1965,7 @@ namespace CalteBex
 				}
 			}
 			string strMsg = "";
-			foreach(CPointSet pCurve in Scene.CurvesList)
+			foreach(CPointSet pCurve in curves)
 			{
 				double sum = 0;
 				for(int i=1; i<pCurve.NumberOfPoints; i++)
