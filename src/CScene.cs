@@ -902,9 +902,11 @@ namespace CalteBex
                             txtLength				= gs.MeasureString( strT, m_pSetting.CurFont, pt, StringFormat.GenericDefault);
 
                             customWidth				+= (int)(txtLength.Width + 15 + 5);
+                            customHeight			+= (int)(labelWidth + 5);
                         }
 
                         customWidth					+= (int)(10 + labelWidth);
+                        customHeight				+= 5;
                     }
                     break;
 
@@ -2156,7 +2158,7 @@ namespace CalteBex
             int nLength								= strLine.Length;
             i										= strLine.IndexOf(',');
 
-            char[] delimiterChars					= new Char[3];
+            char[] delimiterChars					= new char[]{',', '\t', '\n'};
 
             if (i != -1)
             {

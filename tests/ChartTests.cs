@@ -16,6 +16,10 @@ namespace CalteBex.Tests
 			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 90, 30)));
 			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, 30, 50 + 40 * Math.Sin(3))));
 			Assert.False(Ui.Dark(ctrl, Ui.At(ctrl, 30, 20)));
+			// a smaller window repaints the whole chart at its size
+			ctrl.FindForm().Size = new Size(600, 400);
+			ctrl.Update();
+			Assert.Equal(ctrl.ClientSize, ctrl.Scene.MemoryBitmap.Size);
 			ctrl.FindForm().Close();
 		}
 
@@ -70,8 +74,10 @@ namespace CalteBex.Tests
 			Assert.InRange(first[2], 29, 31);
 			Assert.InRange(first[3], 79, 81);
 			ctrl.Action(11);
-			Ui.Drag(ctrl, Ui.At(ctrl, 30, 70), Ui.At(ctrl, 40, 50));
+			// dragged from the lower right up to the left
+			Ui.Drag(ctrl, Ui.At(ctrl, 40, 50), Ui.At(ctrl, 30, 70));
 			Assert.InRange(ctrl.hAxis.Maximum, 39, 41);
+			Assert.InRange(ctrl.vAxis.Minimum, 49, 51);
 			ctrl.Action(12);
 			Assert.Equal(first, new double[] {ctrl.hAxis.Minimum, ctrl.hAxis.Maximum, ctrl.vAxis.Minimum, ctrl.vAxis.Maximum});
 			ctrl.Action(13);

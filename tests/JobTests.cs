@@ -34,10 +34,10 @@ namespace CalteBex.Tests
 			return Path.Combine(Path.GetDirectoryName(typeof(JobTests).Assembly.Location), "data", name);
 		}
 
-		void Import(Action<ImportDlg> choose)
+		void Import(Action<ImportDlg> choose, string file = "curves.csv")
 		{
 			ctrl = Ui.NewChart(false);
-			Ui.Run(() => ctrl.Action(1), Ui.File(Data("curves.csv")), f =>
+			Ui.Run(() => ctrl.Action(1), Ui.File(Data(file)), f =>
 			{
 				choose((ImportDlg)f);
 				Ui.Press(f, "OK");
@@ -76,6 +76,14 @@ namespace CalteBex.Tests
 			Assert.Equal(new double[] {1, 2, 4, 8}, b.X);
 			Assert.Equal(new double[] {10, 20, 15, 5}, b.Y);
 			Assert.Equal(0, b.SampleInterval);
+		}
+
+		[Fact]
+		public void ImportReadsTabSeparatedColumns()
+		{
+			Import(dlg => {}, "weather.txt");
+			Assert.Equal(3, ctrl.Scene.CurvesList.Count);
+			Assert.Equal(new double[] {0, 2.5, 7}, ((CPointSet)ctrl.GetObject("rain")).Y);
 		}
 
 		[Fact]
@@ -165,7 +173,10 @@ namespace CalteBex.Tests
 			});
 			Ui.Paint(ctrl);
 			Assert.Equal(4, ctrl.Scene.Geom.LegendPos);
-			Assert.True(ctrl.Scene.Geom.m_nLegendRect.Y > ctrl.Scene.Geom.m_nDataRect.Bottom);
+			Rectangle legend = ctrl.Scene.Geom.m_nLegendRect;
+			Assert.True(legend.Y > ctrl.Scene.Geom.m_nDataRect.Bottom);
+			// the legend's names show inside its box
+			Assert.Contains(true, Enumerable.Range(legend.X + 3, legend.Width - 6).SelectMany(x => Enumerable.Range(legend.Y + 3, Math.Max(legend.Height - 6, 0)).Select(y => Ui.Dark(ctrl, new Point(x, y)))));
 		}
 
 		[Fact]
@@ -260,9 +271,18 @@ namespace CalteBex.Tests
 			Ui.HoldCtrl(false);
 			Assert.InRange(sine.X[0], 9, 11);
 			Assert.InRange(sine.Y[0] - y0, 9, 11);
-			Ui.Drag(ctrl, Ui.At(ctrl, 55, sine.Y[45]), Ui.At(ctrl, 65, sine.Y[45] + 10));
+			// the chart is painted during the drag, then shows the curve back in place after the release
+			Point from = Ui.At(ctrl, 55, sine.Y[45]), to = Ui.At(ctrl, 65, sine.Y[45] + 10);
+			ctrl.Capture = true;
+			Ui.Mouse(ctrl, "MouseDown", MouseButtons.Left, from.X, from.Y);
+			Ui.Mouse(ctrl, "MouseMove", MouseButtons.Left, to.X, to.Y);
+			ctrl.Update();
+			Ui.Mouse(ctrl, "MouseUp", MouseButtons.Left, to.X, to.Y);
+			ctrl.Capture = false;
+			ctrl.Update();
 			Assert.InRange(sine.X[0], 19, 21);
 			Assert.InRange(sine.Y[0] - y0, 9, 11);
+			Assert.True(Ui.Dark(ctrl, Ui.At(ctrl, sine.X[16], sine.Y[16])));
 		}
 
 		void RightClickOn(string name, int index)
@@ -335,6 +355,8 @@ namespace CalteBex.Tests
 		public void ModifyCurveReplacesYByAFunctionOfXAndY()
 		{
 			ctrl = Ui.NewChart();
+			// a Reset before any zoom leaves the axes following the data
+			ctrl.Action(13);
 			RightClickOn("points", 2);
 			Ui.Run(() => Ui.Menu(ctrl, "Modify Curve"), f =>
 			{
@@ -342,6 +364,8 @@ namespace CalteBex.Tests
 				Ui.Press(f, "OK");
 			});
 			Assert.Equal(new double[] {30, 90, 90, 150, 120}, ((CPointSet)ctrl.GetObject("points")).Y);
+			Ui.Paint(ctrl);
+			Assert.True(ctrl.vAxis.Maximum >= 150);
 		}
 
 		[Fact]
@@ -360,7 +384,7 @@ namespace CalteBex.Tests
 			ctrl = Ui.NewChart();
 			Point p = Ui.At(ctrl, 25, 35);
 			Ui.Mouse(ctrl, "MouseDown", MouseButtons.Left, p.X, p.Y);
-			Ui.Paint(ctrl);
+			ctrl.Update();
 			Assert.Equal(CursorType.BY_CURSOR_CROSS, ctrl.Scene.CurCursor);
 			Assert.InRange(ctrl.Scene.CursorPoint.X, 24, 26);
 			Assert.InRange(ctrl.Scene.CursorPoint.Y, 34, 36);
@@ -401,6 +425,9 @@ namespace CalteBex.Tests
 			Assert.Equal(new[] {"Please pick two curves as data first."}, Ui.Run(() => ctrl.Action(6)));
 			Pick("a", "b");
 			Assert.Equal(new[] {"a and b: -0.625543"}, Ui.Run(() => ctrl.Action(6)));
+			// a new pick starts empty
+			Pick("b");
+			Assert.Equal(new[] {"Please pick two curves as data first."}, Ui.Run(() => ctrl.Action(6)));
 		}
 
 		[Fact]

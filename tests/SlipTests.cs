@@ -67,7 +67,7 @@ namespace CalteBex.Tests
 		public void StripShowsAsABandBetweenItsEdges()
 		{
 			CalteBexCtrl ctrl = Ui.NewChart();
-			Annotate(ctrl, "Vertical Strip", Ui.At(ctrl, 60, 20), Ui.At(ctrl, 80, 15));
+			Annotate(ctrl, "Vertical Strip", Ui.At(ctrl, 80, 15), Ui.At(ctrl, 60, 20));
 			Color inside = ctrl.Scene.MemoryBitmap.GetPixel(ctrl.hAxis.WorldToScreen(70), ctrl.vAxis.WorldToScreen(18));
 			Color outside = ctrl.Scene.MemoryBitmap.GetPixel(ctrl.hAxis.WorldToScreen(90), ctrl.vAxis.WorldToScreen(18));
 			Assert.Equal(Color.White.ToArgb(), outside.ToArgb());

@@ -18,6 +18,7 @@ namespace CalteBex
 			m_nFontColor = Color.Black;
 			Format = "";
 			m_bAutoScale = true;
+			m_bAutoScaleSave = m_bAutoScale;
 			m_nTicks = 4;
 			SmallTick = 5;
 			Minimum = 0;

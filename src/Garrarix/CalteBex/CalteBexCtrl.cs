@@ -441,6 +441,7 @@ namespace CalteBex
             {
                 Rectangle rectPosnn = ClientRectangle;
                 rectPosnn.Offset(rectPosnn.Left, rectPosnn.Top);
+                Invalidate();
 
             }
         }
@@ -502,10 +503,10 @@ namespace CalteBex
 			
 			int w_dx = Math.Abs(endPt.X - m_nStartPoint.X);
 			int w_dy = Math.Abs(endPt.Y - m_nStartPoint.Y);
-			Scene.hAxis.SetZoom(m_nStartPoint.X,w_dx);
-			Scene.vAxis.SetZoom(endPt.Y, w_dy);
+			Scene.hAxis.SetZoom(Math.Min(m_nStartPoint.X, endPt.X),w_dx);
+			Scene.vAxis.SetZoom(Math.Max(m_nStartPoint.Y, endPt.Y), w_dy);
 			if(Scene.SecondaryAxis)
-				Scene.vAxis2.SetZoom(endPt.Y, w_dy);
+				Scene.vAxis2.SetZoom(Math.Max(m_nStartPoint.Y, endPt.Y), w_dy);
 	
  			Scene.m_nZoomLevel++;
 			if(Scene.m_nZoomLevel>9)
@@ -659,6 +660,7 @@ namespace CalteBex
                             {
                                 m_nScene.m_nCurCursor = CursorType.BY_CURSOR_NONE;
                             }
+                            Invalidate();
                             break;
                         }
                 }
@@ -897,6 +899,7 @@ namespace CalteBex
                                     Scene.Dirty = true;
                                 }
                             }
+                            Invalidate();
                             break;
                         }
                     default:
@@ -1426,7 +1429,7 @@ namespace CalteBex
 			if(pMarker == null)
 				return false;
 
-			Rectangle rc = new Rectangle(m_nStartPoint.X, m_nStartPoint.Y, Math.Abs(m_nStartPoint.X - myPt.X), Math.Abs(m_nStartPoint.Y - myPt.Y));
+			Rectangle rc = new Rectangle(Math.Min(m_nStartPoint.X, myPt.X), Math.Min(m_nStartPoint.Y, myPt.Y), Math.Abs(m_nStartPoint.X - myPt.X), Math.Abs(m_nStartPoint.Y - myPt.Y));
 			switch(m_nAnnotation)
 			{
 			case 3:
@@ -1906,6 +1909,7 @@ namespace CalteBex
 
 		private void PickAsData_Click(object sender, EventArgs e)
 		{
+			Scene.selCur.Clear();
 			Scene.m_nPickingMode = pickingFlags.pickingCurveGen;
 		}
 
