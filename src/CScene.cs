@@ -394,7 +394,7 @@ namespace CalteBex
         {
             foreach (CRenderObj pObj in m_ListObjs)
             {
-                if (strName.EndsWith(pObj.Name))
+                if (strName == pObj.Name)
                 {
                     return pObj;
                 }
@@ -553,6 +553,7 @@ namespace CalteBex
             {
                 Bitmap image = new Bitmap(BackImage);
                 eg.DrawImage(image, m_nGeom.m_nTotal);
+                image.Dispose();
                 return;
 
             }
@@ -773,17 +774,23 @@ namespace CalteBex
 
             // construct a BinaryFormatter and use it to serialize the data to the stream
             BinaryFormatter formatter = new BinaryFormatter();
-            foreach (CRenderObj pObj in m_ListObjs)
+            try
             {
-                formatter.Serialize(fs , pObj);
+                foreach (CRenderObj pObj in m_ListObjs)
+                {
+                    formatter.Serialize(fs , pObj);
+                }
             }
-            fs.Close();
+            finally
+            {
+                fs.Close();
+            }
 
             return true;
         }
 
         /// <summary>
-        /// Open a file that contains a serialized graphics object and add it to the scene.
+        /// Open a file that contains serialized graphics objects and add them to the scene.
         /// </summary>
         /// <param name="strFileName">Name of the file</param>
         /// <returns>true if succeeds</returns>
@@ -792,11 +799,21 @@ namespace CalteBex
         {
             FileStream fs = new FileStream(strFileName,System.IO.FileMode.Open);
             BinaryFormatter  deserializer = new BinaryFormatter();
+            deserializer.Binder = new CSceneBinder();
 
-            CRenderObj pObj = (CRenderObj)deserializer.Deserialize(fs);
+            try
+            {
+                while (fs.Position < fs.Length)
+                {
+                    CRenderObj pObj = (CRenderObj)deserializer.Deserialize(fs);
 
-            m_ListObjs.Add(pObj);
-            fs.Close();
+                    m_ListObjs.Add(pObj);
+                }
+            }
+            finally
+            {
+                fs.Close();
+            }
 
             return true;
         }
@@ -838,6 +855,8 @@ namespace CalteBex
                 case "gif":
                     m_nMemoryBitmap.Save( strFileName, ImageFormat.Gif);
                     break;
+                default:
+                    return false;
             }
 
             return true;
@@ -1100,6 +1119,13 @@ namespace CalteBex
         {
             if (width == 0 || height == 0)
                 return false;
+
+            // the same size keeps its buffer, drawn anew
+            if (width == m_nGeom.m_nTotal.Width && height == m_nGeom.m_nTotal.Height && m_nMemoryBitmap != null)
+            {
+                m_bDirty				= true;
+                return true;
+            }
 
             if (m_nMemoryBitmap != null)
             {
@@ -1502,7 +1528,7 @@ namespace CalteBex
                 {
                     if (CurvesList.Count != 0 || m_ListLine.Count != 0)
                     {
-                        m_pSetting.Graphics.ResetClip();
+                        g.ResetClip();
                         DrawLegend( g, m_nLegend.Location );
                     }
                 }
@@ -1911,7 +1937,7 @@ namespace CalteBex
                     item.m_nPosition	= rcE;
                     item.m_nPosition.Width = nOffset;
 
-                    m_nLegend.m_ListObjs.Add(pt);
+                    m_nLegend.m_ListObjs.Add(item);
                     pc.DrawLegend (m_pSetting, ref rcE);
                     rcE.Offset(0, cell);
                 }
@@ -2091,7 +2117,8 @@ namespace CalteBex
             StreamReader sr							= new StreamReader(fl);
             long pos								= fl.Position;
             strLine									= sr.ReadLine();
-            pos										+= strLine.Length + 2;
+            if (strLine != null)
+                pos									+= strLine.Length + 2;
 
             if (headerRow >= 0)
             {
@@ -2099,10 +2126,11 @@ namespace CalteBex
                 {
                     strComment						= strLine;
                     strLine							= sr.ReadLine();
-                    pos								+= strLine.Length + 2;
+                    if (strLine != null)
+                        pos							+= strLine.Length + 2;
                 }
             }
-            while (bOkay)
+            while (bOkay && strLine != null)
             {
                 if (strLine != null)//found input list
                 {
@@ -2116,7 +2144,8 @@ namespace CalteBex
                             strComment				= strLine;
 
                             strLine					= sr.ReadLine();
-                            pos						+= strLine.Length + 2;
+                            if (strLine != null)
+                                pos					+= strLine.Length + 2;
 
                             if (strLine != null)
                                 bOkay				= true;
@@ -2131,6 +2160,13 @@ namespace CalteBex
                     if (!bOkay)
                         break;
                 }
+            }
+            // no line names the columns: nothing to import
+            if (strLine == null)
+            {
+                sr.Close();
+                fl.Close();
+                return false;
             }
 
             ArrayList arrlLabels					= new ArrayList();
@@ -2152,7 +2188,7 @@ namespace CalteBex
                     strLine							= strComment;
                 }
 
-                strLine.Trim();
+                strLine = strLine.Trim();
             }
 
             int nLength								= strLine.Length;
@@ -2187,7 +2223,7 @@ namespace CalteBex
                 nLength								= strLine.Length;
                 nLength								= i + 1;
                 strLine								= strLine.Substring(nLength);
-                strLine.Trim();
+                strLine								= strLine.Trim();
                 i									= strLine.IndexOfAny(delimiterChars);
                 if (i == -1)
                 {
@@ -2250,7 +2286,8 @@ namespace CalteBex
             int nPointsOfOneList						= 0;
             while((strLine = sr.ReadLine()) != null)
             {
-                nPointsOfOneList++;
+                if (strLine.Trim().Length > 0)
+                    nPointsOfOneList++;
             }
 
             double[][] pXa							= new double[nDataCol][];
@@ -2264,6 +2301,8 @@ namespace CalteBex
             {
                 while ((strLine = sr.ReadLine()) != null)
                 {
+                    if (strLine.Trim().Length == 0)
+                        continue;
                     pXa[0][m_nNumberOfSamples]		= Convert.ToDouble(strLine);
                     m_nNumberOfSamples ++;
                 }
@@ -2272,12 +2311,14 @@ namespace CalteBex
             {
                 while ((strLine = sr.ReadLine()) != null)
                 {
-                    strLine.Trim();
+                    strLine						= strLine.Trim();
+                    if (strLine.Length == 0)
+                        continue;
                     j							= 0;
                     nLength						= strLine.Length;
 
                     i							= strLine.IndexOfAny(delimiterChars);
-                    strLineNum					= strLine.Substring(0, i);
+                    strLineNum					= i == -1 ? strLine : strLine.Substring(0, i);
                     while (true)
                     {
                         pXa[j][m_nNumberOfSamples]		= Convert.ToDouble(strLineNum);
@@ -2288,7 +2329,7 @@ namespace CalteBex
                         nLength						= strLine.Length;
                         nLength						= i + 1;
                         strLine						= strLine.Substring(nLength);
-                        strLine.Trim();
+                        strLine						= strLine.Trim();
                         i							= strLine.IndexOfAny(delimiterChars);
                         if (i == -1)
                         {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,6 +23,36 @@ namespace CalteBex.Tests
 			ctrl.Update();
 			Assert.Equal(ctrl.ClientSize, ctrl.Scene.MemoryBitmap.Size);
 			ctrl.FindForm().Close();
+		}
+
+		[Fact]
+		public void SceneDrawsAgainWhereItsViewAreaMoves()
+		{
+			CScene scene = new CScene();
+			scene.CreateCurve("a", 0, 1, new double[] {1, 2, 3});
+			using (Bitmap screen = new Bitmap(500, 400))
+			using (Graphics g = Graphics.FromImage(screen))
+			{
+				scene.SetViewArea(g, new Rectangle(0, 0, 400, 300));
+				scene.RenderScene(g);
+				scene.SetViewArea(g, new Rectangle(10, 10, 400, 300));
+				scene.RenderScene(g);
+				Assert.NotNull(scene.MemoryBitmap);
+			}
+		}
+
+		[Fact]
+		public void SceneSaveThenOpenBringsBackEveryObject()
+		{
+			CScene scene = new CScene();
+			scene.CreateCurve("a", 0, 1, new double[] {1, 2, 3});
+			scene.CreateCurve("b", new double[] {-5, 1}, new double[] {10, -4});
+			string file = Path.Combine(Path.GetTempPath(), "caltebex-" + Guid.NewGuid().ToString("N") + ".DAT");
+			scene.Save(file);
+			CScene opened = new CScene();
+			opened.Open(file);
+			File.Delete(file);
+			Assert.Equal(new[] {"a", "b"}, opened.Objects.Cast<CRenderObj>().Select(o => o.Name));
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -6,6 +7,8 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Xunit;
 
@@ -87,6 +90,22 @@ namespace CalteBex.Tests
 		}
 
 		[Fact]
+		public void ImportSkipsBlankLinesAndTakesNothingFromAFileWithoutColumnNames()
+		{
+			string blank = Path.Combine(dir, "blank.csv");
+			File.WriteAllText(blank, "time, a, b\r\n0,1,10\r\n1,2,20\r\n\r\n");
+			Import(dlg => {}, blank);
+			Assert.Equal(new double[] {1, 2}, ((CPointSet)ctrl.GetObject("a")).Y);
+			foreach (string text in new[] {"", "# only a note\r\n"})
+			{
+				string empty = Path.Combine(dir, "empty.csv");
+				File.WriteAllText(empty, text);
+				Import(dlg => {}, empty);
+				Assert.Empty(ctrl.Scene.CurvesList);
+			}
+		}
+
+		[Fact]
 		public void ExportInTheTrialPromptsForALicenceAndWritesNothing()
 		{
 			ctrl = Ui.NewChart();
@@ -107,6 +126,20 @@ namespace CalteBex.Tests
 			List<string> shown = Ui.Run(() => ctrl.Action(3), Ui.File(file));
 			Assert.Equal("The dependent file is missing.", shown.Last());
 			Assert.Equal(2, ctrl.Scene.Objects.Count);
+		}
+
+		[Fact]
+		public void OpenRefusesAFileThatHoldsOtherThanChartObjects()
+		{
+			ctrl = Ui.NewChart();
+			string file = Path.Combine(dir, "list.DAT");
+			using (FileStream fs = File.Create(file))
+				new BinaryFormatter().Serialize(fs, new ArrayList {"not a curve"});
+			File.WriteAllText(file + ".memo", "1");
+			Assert.Throws<SerializationException>(() => Ui.Run(() => ctrl.Action(3), Ui.File(file), Ui.Ok));
+			Assert.DoesNotContain(ctrl.Scene.Objects.Cast<object>(), o => o is ArrayList);
+			// the file is closed again
+			File.Delete(file);
 		}
 
 		[Fact]
@@ -473,6 +506,8 @@ namespace CalteBex.Tests
 				dlg.txtName.Text = name;
 				Ui.Press(f, "OK");
 			});
+			// a double-click outside the data area before any point picks nothing
+			DoubleClick(new Point(2, 2));
 			Click(Ui.At(ctrl, 10, 20));
 			Click(Ui.At(ctrl, 50, 60));
 			DoubleClick(Ui.At(ctrl, 90, 30));

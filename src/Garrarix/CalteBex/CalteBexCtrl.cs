@@ -391,8 +391,9 @@ namespace CalteBex
                                 argb = (argb & 0xFFFFFF) + (uint)0xA0000000;
                                 color = Color.FromArgb((int)argb);
                                 SolidBrush b = new SolidBrush(color);
-                                Rectangle rc = new Rectangle(m_nStartPoint.X, m_nStartPoint.Y, (m_nPrevPoint.X - m_nStartPoint.X), (m_nPrevPoint.Y - m_nStartPoint.Y));
+                                Rectangle rc = new Rectangle(Math.Min(m_nStartPoint.X, m_nPrevPoint.X), Math.Min(m_nStartPoint.Y, m_nPrevPoint.Y), Math.Abs(m_nPrevPoint.X - m_nStartPoint.X), Math.Abs(m_nPrevPoint.Y - m_nStartPoint.Y));
                                 e.Graphics.FillRectangle(b, rc);
+                                b.Dispose();
                             }
                         }
                         break;
@@ -407,8 +408,9 @@ namespace CalteBex
                                 color = Color.FromArgb((int)argb);
                                 Pen p = new Pen(color);
                                 p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-                                Rectangle rc = new Rectangle(m_nStartPoint.X, m_nStartPoint.Y, (m_nPrevPoint.X - m_nStartPoint.X), (m_nPrevPoint.Y - m_nStartPoint.Y));
+                                Rectangle rc = new Rectangle(Math.Min(m_nStartPoint.X, m_nPrevPoint.X), Math.Min(m_nStartPoint.Y, m_nPrevPoint.Y), Math.Abs(m_nPrevPoint.X - m_nStartPoint.X), Math.Abs(m_nPrevPoint.Y - m_nStartPoint.Y));
                                 e.Graphics.DrawRectangle(p, rc);
+                                p.Dispose();
                             }
                         }
                         break;
@@ -585,6 +587,7 @@ namespace CalteBex
                                 gs.DrawLine(pen, oldPt.X, oldPt.Y - n, oldPt.X, oldPt.Y + n);
                                 gs.DrawLine(pen, oldPt.X - n, oldPt.Y, oldPt.X + n, oldPt.Y);
                             }
+                            pen.Dispose();
                             m_nPrevPoint = myPt;
                             break;
                         }
@@ -664,6 +667,7 @@ namespace CalteBex
                             break;
                         }
                 }
+                gs.Dispose();
                 break;
 			case MouseButtons.Right:
 				Rectangle rectHaxis = Scene.Geom.m_nHAxisRect;
@@ -861,7 +865,8 @@ namespace CalteBex
                         }
                     case pickingFlags.pickingZoomIn:
                         {
-                            ZoomIn(endPt);
+                            if (m_nStartPoint.X != -999)
+                                ZoomIn(endPt);
                             Scene.m_nPickingMode = pickingFlags.pickingNothing;
                             m_nStartPoint.X = -999;
                             m_nStartPoint.Y = -999;
@@ -909,6 +914,7 @@ namespace CalteBex
                             break;
                         }
                 }
+                gs.Dispose();
                 break;
 			case MouseButtons.Right:
 				break;
@@ -1075,11 +1081,11 @@ namespace CalteBex
 			//Creategraphics is not efficient					
 			PointF pt = new PointF();
 			bool drawM = false;
-			Graphics gs = this.CreateGraphics();
 			if(!Capture)
                 return;
 			if(Math.Abs(myPt.X-m_nPrevPoint.X) < 2 && Math.Abs(myPt.Y-m_nPrevPoint.Y)<2)
                 return;
+			Graphics gs = this.CreateGraphics();
 
             switch (Scene.m_nPickingMode)
             {
@@ -1380,7 +1386,7 @@ namespace CalteBex
 					}
 				}
 			}
-			gs.Dispose();
+			gsp.Dispose();
 			// end of the text hit test			
 
 			return bReturn;
@@ -1558,14 +1564,21 @@ namespace CalteBex
 
 				Stream file = System.IO.File.Open(fileName, FileMode.Open );
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-				FileStream MyFile = new FileStream(openDlg.FileName+".memo",FileMode.Open, FileAccess.Read, FileShare.None); //open a "read" file stream
-				StreamReader MyInStream = new StreamReader(MyFile); //create a reading stream
-				int num = Convert.ToInt32(MyInStream.ReadLine());
-				MyInStream.Close();
-				MyFile.Close();
-				for(int i=0;i<num;i++)
-					Scene.Objects.Add(bf.Deserialize(file));
-				file.Close();
+				bf.Binder = new CSceneBinder();
+				try
+				{
+					FileStream MyFile = new FileStream(openDlg.FileName+".memo",FileMode.Open, FileAccess.Read, FileShare.None); //open a "read" file stream
+					StreamReader MyInStream = new StreamReader(MyFile); //create a reading stream
+					int num = Convert.ToInt32(MyInStream.ReadLine());
+					MyInStream.Close();
+					MyFile.Close();
+					for(int i=0;i<num;i++)
+						Scene.Objects.Add(bf.Deserialize(file));
+				}
+				finally
+				{
+					file.Close();
+				}
 				Scene.Dirty = true;
 				this.Invalidate();
 			}
@@ -1831,7 +1844,7 @@ namespace CalteBex
             }
             catch (Exception vex)
             {
-                string err = vex.Message;
+                MessageBox.Show(vex.Message, "Generate Curve");
             }
 		}
 
@@ -1924,6 +1937,8 @@ namespace CalteBex
         // the curve of the points picked after Generate Curve, less the double-click's second press
         void CreatePickedCurve()
         {
+            if (Scene.m_SelPts.Count == 0)
+                return;
             Scene.m_SelPts.RemoveAt(Scene.m_SelPts.Count - 1);
             int n = Scene.m_SelPts.Count;
             double[] xp = new double[n];
