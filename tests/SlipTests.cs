@@ -29,6 +29,23 @@ namespace CalteBex.Tests
 		}
 
 		[Fact]
+		public void MathParserFunctionsAndVariables()
+		{
+			Assert.Equal(new double[] {10, 10, 10, 10, 10}, Evaluate("max(x,10)"));
+			Assert.Equal(new double[] {0, 1, 2, 3, 4}, Evaluate("min(x, 10)"));
+			Assert.Equal(new double[] {0, 0.1, 0.2, 0.31, 0.42}, Evaluate("atanh(x/10)"));
+			Assert.Equal(new double[] {479001600, 6227020800, 87178291200, 1307674368000, 20922789888000}, Evaluate("fact(x+12)"));
+			// a variable used again keeps its own value
+			Assert.Equal(new double[] {0, 1, 2, 3, 4}, Evaluate("x*y+x"));
+			// a parser used again parses the new expression alone
+			MathParser parser = new MathParser();
+			double result = 0;
+			parser.ParseMathExpress("a*b+3", 2, new double[] {1, 1}, ref result, true);
+			parser.ParseMathExpress("2*x", 1, new double[] {1, 0}, ref result, true);
+			Assert.Equal(14, parser.Evaluate(new double[] {7, 0}));
+		}
+
+		[Fact]
 		public void GeneratedCurvePutsEachValueAtItsOwnX()
 		{
 			CalteBexCtrl ctrl = Ui.NewChart();

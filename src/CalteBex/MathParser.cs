@@ -50,6 +50,9 @@ namespace CalteBex
             strOper = "sqrt";
             m_ListFuncs.Add(strOper);
 
+            strOper = "rand";
+            m_ListFuncs.Add(strOper);
+
             strOper = "sinh";
             m_ListFuncs.Add(strOper);
 
@@ -218,7 +221,7 @@ namespace CalteBex
                             break;
 
                         case MathOperator.ATANH:
-                            dblResVal = Math.Log((dblVal1 + 1) / (dblVal1 - 1)) / 2d;
+                            dblResVal = Math.Log((1 + dblVal1) / (1 - dblVal1)) / 2d;
                             break;
 
                         case MathOperator.ABS:
@@ -266,9 +269,10 @@ namespace CalteBex
             }
         }
 
-        public int Fact(int n)
+        public double Fact(int n)
         {
-            int i, f = 1;
+            int i;
+            double f = 1;
 
             for (i = 1; i <= n; i++)
             {
@@ -340,15 +344,17 @@ namespace CalteBex
                 n = strWork.IndexOf("(", i);
                 k0 = strWork.IndexOf(",", n);
                 strArg1 = strWork.Substring(n + 1, k0 - n - 1);
-                strArg1.Trim();
+                strArg1 = strArg1.Trim();
                 strArg2 = strWork.Substring(k0 + 1, p0 - k0 - 1);
 
                 k = i;
                 char[] L = new char[strWork.Length];
                 L = strWork.ToCharArray();
-                L[k++] = strArg1.ToCharArray()[0];
+                foreach (char c in strArg1)
+                    L[k++] = c;
                 L[k++] = '#';
-                L[k++] = strArg2.ToCharArray()[0];
+                foreach (char c in strArg2)
+                    L[k++] = c;
                 strWork = new string(L);
 
                 for (; k <= p0; k++)
@@ -370,15 +376,17 @@ namespace CalteBex
                 n = strWork.IndexOf("(", i);
                 k0 = strWork.IndexOf(",", n);
                 strArg1 = strWork.Substring(n + 1, k0 - n - 1);
-                strArg1.Trim();
+                strArg1 = strArg1.Trim();
                 strArg2 = strWork.Substring(k0 + 1, p0 - k0 - 1);
 
                 k = i;
                 char[] L = new char[strWork.Length];
                 L = strWork.ToCharArray();
-                L[k++] = strArg1.ToCharArray()[0];
+                foreach (char c in strArg1)
+                    L[k++] = c;
                 L[k++] = '$';
-                L[k++] = strArg2.ToCharArray()[0];
+                foreach (char c in strArg2)
+                    L[k++] = c;
                 strWork = new string(L);
 
                 for (; k <= p0; k++)
@@ -391,14 +399,13 @@ namespace CalteBex
                 i = strWork.IndexOf("min", p0);
             }
 
-            if (m_pTBP == null)
-            {
-                m_pTBP = new CMathTBPrecord[200];
+            // each expression is parsed into new records, with its own variables
+            m_ListVariables.Clear();
+            m_pTBP = new CMathTBPrecord[200];
 
-                for (i = 0; i < 200; i++)
-                {
-                    m_pTBP[i] = new CMathTBPrecord();
-                }
+            for (i = 0; i < 200; i++)
+            {
+                m_pTBP[i] = new CMathTBPrecord();
             }
 
             strExprErr = "";
@@ -528,7 +535,7 @@ namespace CalteBex
                         return;
                     }
 
-                    SubExpr.ToLower();
+                    SubExpr = SubExpr.ToLower();
 
                     if (SubExpr == "pi")
                     {
@@ -583,7 +590,7 @@ namespace CalteBex
 
             if (SubExpr != null && SubExpr != "")
             {
-                SubExpr.ToLower();
+                SubExpr = SubExpr.ToLower();
 
                 if (SubExpr == "pi")
                 {
@@ -846,7 +853,7 @@ namespace CalteBex
             }
 
             m_pTBP[k].m_nArg[m_nArg].m_strName = SubExpr;
-            m_pTBP[k].m_nArg[m_nArg].m_nId = m_ListVariables.Count;
+            m_pTBP[k].m_nArg[m_nArg].m_nId = m_ListVariables.IndexOf(SubExpr) + 1;
         }
 
         private void OrderVector(int np, int[] a, int[] pIndex)
