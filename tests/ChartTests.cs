@@ -94,6 +94,42 @@ namespace CalteBex.Tests
 		}
 
 		[Fact]
+		public void AxisKeepsItsScaleRules()
+		{
+			// end on a big tick: the auto-scaled range stops at a maximum limit above the data, and goes on without one
+			CAxis axis = new CAxis();
+			axis.SetLocation(new Rectangle(0, 0, 500, 20));
+			axis.Minimum = 3;
+			axis.Maximum = 97;
+			axis.EndOnBigTic = true;
+			axis.GetScale();
+			Assert.Equal(100, axis.Maximum);
+			axis.Minimum = 3;
+			axis.Maximum = 97;
+			axis.MaxLimit = 200;
+			axis.GetScale();
+			Assert.Equal(100, axis.Maximum);
+			// a log scale set on a prepared axis maps by the log
+			CAxis log = new CAxis();
+			log.SetLocation(new Rectangle(0, 0, 600, 20));
+			log.Minimum = 1;
+			log.Maximum = 1000;
+			log.GetScale();
+			log.LogScale = true;
+			Assert.InRange(log.WorldToScreen(10), 195, 205);
+		}
+
+		[Fact]
+		public void NumbersOfTheAxesAndCursor()
+		{
+			Assert.Equal(new[] {"1e15", "1e20", "-1e20", "1e-5", "2.5e-10"}, new[] {1e15, 1e20, -1e20, 1e-5, 2.5e-10}.Select(Utilities.strFormat));
+			// a flat range in scientific units comes back in the values' own units
+			double min = 5e15, max = 5e15;
+			double tick = Utilities.GetTick(ref min, ref max, 4);
+			Assert.Equal(new double[] {1, 4, 5}, new[] {tick, min, max}.Select(v => Math.Round(v / 1e15, 9)));
+		}
+
+		[Fact]
 		public void ZoomOutStepsBackOneLevelAndResetRestoresTheWholeRange()
 		{
 			CalteBexCtrl ctrl = Ui.NewChart();

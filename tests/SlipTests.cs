@@ -37,6 +37,9 @@ namespace CalteBex.Tests
 			Assert.Equal(new double[] {479001600, 6227020800, 87178291200, 1307674368000, 20922789888000}, Evaluate("fact(x+12)"));
 			// a variable used again keeps its own value
 			Assert.Equal(new double[] {0, 1, 2, 3, 4}, Evaluate("x*y+x"));
+			// a name with an e and a digit is a variable, a number with an exponent is a number
+			Assert.Equal(new double[] {0, 1, 2, 3, 4}, Evaluate("x+e1"));
+			Assert.Equal(new double[] {250, 251, 252, 253, 254}, Evaluate("x+2.5e2"));
 			// a parser used again parses the new expression alone
 			MathParser parser = new MathParser();
 			double result = 0;

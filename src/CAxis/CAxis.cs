@@ -99,6 +99,7 @@ namespace CalteBex
 			set 
 			{
 				m_bLogScale = value;
+				m_bDirty = true;
 			}
 		}
 
@@ -165,6 +166,7 @@ namespace CalteBex
 				if(value!=m_bVertical)
 				{
 					m_bVertical = value; 
+					m_bDirty = true;
 				}
 			}
 		}
@@ -486,6 +488,7 @@ namespace CalteBex
 
 				m_bDirty = true;
 			}
+			pDlg.Dispose();
 
 			return ret;
 		}
@@ -532,7 +535,7 @@ namespace CalteBex
 				}
 				if(!bFind)
 				{
-					m_nCurMin = System.Math.Pow(10, m_nLargeTickInterval);
+					m_nCurMin = m_nCurMin * System.Math.Pow(10, m_nLargeTickInterval);
 					m_nCurTick = m_nCurMin * (System.Math.Pow(10, m_nLargeTickInterval) / m_nSmallTick);
 				}
 			}
@@ -1043,7 +1046,7 @@ namespace CalteBex
 			{
 				length = (Int32)m_nMax - (Int32)m_nMin +1;
       
-				for(i = 0;i < length; i ++)
+				for(i = 0;i < length && i < m_nAnnotation.Length; i ++)
 				{
 					double val = (double)(i + m_nMin);
 					p[0].X  = p[1].X = WorldToScreen(val);
@@ -1092,6 +1095,10 @@ namespace CalteBex
 					graphics.DrawString(m_strLabel, m_nFont, brush, pt);  
 				}
 			}
+			brush.Dispose();
+			pen.Dispose();
+			matrix.Dispose();
+			format.Dispose();
 		}
 
 		internal Int32 WorldToScreen(double coord)
@@ -1242,7 +1249,7 @@ namespace CalteBex
 
 					if(m_nMinLimit > m_nMin)
 						m_nMin = m_nMinLimit;
-					if(m_nMaxLimit > m_nMax)
+					if(m_nMaxLimit > m_nMinLimit && m_nMaxLimit < m_nMax)
 						m_nMax = m_nMaxLimit;
 				}
 			}
@@ -1472,6 +1479,9 @@ namespace CalteBex
 					}
 				}
 			}
+			brush.Dispose();
+			format.Dispose();
+			matrix.Dispose();
 		}
 
 		//Small ticks on Vertical axis
@@ -1630,6 +1640,9 @@ namespace CalteBex
 				}
     
 			}
+			brush.Dispose();
+			format.Dispose();
+			matrix.Dispose();
 		}
 
 

@@ -87,7 +87,10 @@ namespace CalteBex
 				graphics.RotateTransform(-90);
 				graphics.DrawString(m_strLabel, m_nFont, brush, 0, 0, format);
 				graphics.Restore(state);
+				format.Dispose();
 			}
+			brush.Dispose();
+			pen.Dispose();
 		}
 	}
 }

@@ -88,14 +88,16 @@ namespace CalteBex
             delta = amax - amin;
             if (delta < 0.0)
             {
+                amin = amin / scale;
+                amax = amax / scale;
                 return 0.0;
             }
             
             if( delta == 0.0)
             {
-                amin = Math.Ceiling(amax) - 1;
-                amax = amin + 1;
-                return 1.0;
+                amin = (Math.Ceiling(amax) - 1) / scale;
+                amax = amin + 1 / scale;
+                return 1 / scale;
             }
 
             //! calculate log difference
@@ -290,14 +292,14 @@ namespace CalteBex
             {
                 string strTmp = str.Substring(0, index+1);
                 string strTmp1 = str.Substring(index + 1, str.Length - index - 1);
-                i = strTmp1.Length - 1;
+                i = 0;
                 char[] ch = strTmp1.ToCharArray();
-                while (ch[i] != '0')
+                while (ch[i] == '+' || ch[i] == '-' || ch[i] == '0')
                 {
-                    i--;
+                    i++;
                 }
-                strTmp1 = strTmp1.Substring(i + 1, strTmp1.Length - i -1);
-                if (val < 1)
+                strTmp1 = strTmp1.Substring(i, strTmp1.Length - i);
+                if (ch[0] == '-')
                 {
                     str = strTmp + '-' + strTmp1;
                 }
@@ -532,9 +534,10 @@ namespace CalteBex
             }
 
             //! We found the string is exponential, we should give it a value.
-            if (exponential && i > 1)
+            if (exponential)
             {
-                return true;
+                double value;
+                return double.TryParse(tmpStr, out value);
             }
 
             dpoint = false;
