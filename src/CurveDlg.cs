@@ -374,6 +374,12 @@ namespace CalteBex
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			Single nPointSize, nLineWidth;
+			if(!Single.TryParse(this.txtSymbolSize.Text, out nPointSize) || !Single.TryParse(this.txtLineWidth.Text, out nLineWidth))
+			{
+				MessageBox.Show("Please enter numbers for the symbol size and the line width!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			Invalidate();
 			lineType = this.comboType.SelectedIndex;
 			if(lineType > 5)
@@ -386,7 +392,7 @@ namespace CalteBex
 				pMod.ClearMode(2u);
 			else
 				pMod.AddMode(2u);
-			pMod.PointSize = Convert.ToSingle(this.txtSymbolSize.Text);
+			pMod.PointSize = nPointSize;
 
 			if(radioBtnPri.Checked)
 				pMod.ClearMode(2048u);
@@ -394,7 +400,8 @@ namespace CalteBex
 				pMod.AddMode(2048u);
 
 			m_pCurve.Name = this.txtLabel.Text;		
-			pMod.LineWidth = Convert.ToSingle(this.txtLineWidth.Text);
+			pMod.LineWidth = nLineWidth;
+			m_pCurve.Property.CurColor = btnColor.Color;
 			m_pCurve.Dirty = true;
 			DialogResult = DialogResult.OK;
 			Close();
@@ -402,7 +409,6 @@ namespace CalteBex
 
 		private void btnColor_Change(object sender, System.EventArgs e)
 		{
-			m_pCurve.Property.CurColor = btnColor.Color;
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)

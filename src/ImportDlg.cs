@@ -152,7 +152,11 @@ namespace CalteBex
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			m_nFirstRow = Convert.ToInt64(txtFirstRow.Text);
+			if (!long.TryParse(txtFirstRow.Text, out m_nFirstRow))
+			{
+				MessageBox.Show("Please enter a number of rows to skip!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			m_nXCol = comboXCol.SelectedIndex - 1;
 			m_bNewGraph = checkBoxNew.Checked;
 			m_pYCol.Clear();

@@ -94,7 +94,17 @@ namespace CalteBex.Tests
 		{
 			string blank = Path.Combine(dir, "blank.csv");
 			File.WriteAllText(blank, "time, a, b\r\n0,1,10\r\n1,2,20\r\n\r\n");
-			Import(dlg => {}, blank);
+			ctrl = Ui.NewChart(false);
+			List<string> shown = Ui.Run(() => ctrl.Action(1), Ui.File(blank), f =>
+			{
+				((ImportDlg)f).txtFirstRow.Text = "first";
+				Ui.Press(f, "OK");
+			}, f =>
+			{
+				((ImportDlg)f).txtFirstRow.Text = "0";
+				Ui.Press(f, "OK");
+			});
+			Assert.Equal("Please enter a number of rows to skip!", shown[2]);
 			Assert.Equal(new double[] {1, 2}, ((CPointSet)ctrl.GetObject("a")).Y);
 			foreach (string text in new[] {"", "# only a note\r\n"})
 			{
@@ -179,7 +189,11 @@ namespace CalteBex.Tests
 		{
 			ctrl = Ui.NewChart();
 			int right = ctrl.Scene.Geom.m_nDataRect.Right;
-			Ui.Run(() => ctrl.Action(10), f =>
+			List<string> shown = Ui.Run(() => ctrl.Action(10), f =>
+			{
+				((ConfigDlg)f).txtSampleInterval.Text = "";
+				Ui.Press(f, "OK");
+			}, f =>
 			{
 				ConfigDlg dlg = (ConfigDlg)f;
 				dlg.checkBoxLegend.Checked = false;
@@ -190,6 +204,7 @@ namespace CalteBex.Tests
 				Ui.Press(f, "OK");
 			});
 			Ui.Paint(ctrl);
+			Assert.Equal("Please enter numbers for the sample interval and the start value!", shown[1]);
 			Assert.Equal(-1, ctrl.Scene.Geom.LegendPos);
 			Assert.True(ctrl.Scene.Geom.m_nDataRect.Right > right);
 			Assert.Equal(CursorType.BY_CURSOR_VLINE, ctrl.Scene.Cursor.m_nCursor);
@@ -330,16 +345,27 @@ namespace CalteBex.Tests
 		{
 			ctrl = Ui.NewChart();
 			RightClickOn("points", 2);
-			string info = null;
-			Ui.Run(() => Ui.Menu(ctrl, "Curve Property"), f =>
+			string info = null, nameAtRetry = null;
+			List<string> shown = Ui.Run(() => Ui.Menu(ctrl, "Curve Property"), f =>
 			{
 				CurveDlg dlg = (CurveDlg)f;
+				dlg.txtLabel.Text = "renamed";
+				dlg.txtLineWidth.Text = "wide";
+				Ui.Press(f, "OK");
+			}, f =>
+			{
+				CurveDlg dlg = (CurveDlg)f;
+				nameAtRetry = dlg.m_pCurve.Name;
+				dlg.txtLineWidth.Text = "1";
 				info = dlg.richTxtInfo.Text;
 				dlg.txtLabel.Text = "renamed";
 				dlg.comboSymbol.SelectedIndex = (int)BYSymbol.FILLEDSQUARE;
 				Ui.Find<RadioButton>(f, r => r.Text == "Secondary").Checked = true;
 				Ui.Press(f, "OK");
 			});
+			Assert.Equal("Please enter numbers for the symbol size and the line width!", shown[1]);
+			// nothing was taken from the refused entries
+			Assert.Equal("points", nameAtRetry);
 			Assert.Contains("Mean:  46", info);
 			CPointSet curve = (CPointSet)ctrl.GetObject("renamed");
 			CCurveProperty prop = (CCurveProperty)curve.Property;
@@ -353,16 +379,22 @@ namespace CalteBex.Tests
 			ctrl = Ui.NewChart();
 			string name = "m" + Guid.NewGuid().ToString("N");
 			RightClickOn("points", 2);
-			Ui.Run(() => Ui.Menu(ctrl, "Add Marker"), f =>
+			List<string> shown = Ui.Run(() => Ui.Menu(ctrl, "Add Marker"), f =>
 			{
 				((CurveMarkerDlg)f).txtLabel.Text = name;
+				Ui.Find<TextBox>(f, t => t.Name == "txtSize").Text = "";
+				Ui.Press(f, "OK");
+			}, f =>
+			{
+				Ui.Find<TextBox>(f, t => t.Name == "txtSize").Text = "5";
 				Ui.Press(f, "OK");
 			});
+			Assert.Equal("Please enter a number for the size!", shown[1]);
 			CPointSet curve = (CPointSet)ctrl.GetObject("points");
 			Assert.Equal(name, curve.GetMarker(0).Name);
 			Assert.Equal(2, curve.GetMarker(0).Index);
 			RightClickOn("points", 3);
-			List<string> shown = Ui.Run(() => Ui.Menu(ctrl, "Add Marker"), f =>
+			shown = Ui.Run(() => Ui.Menu(ctrl, "Add Marker"), f =>
 			{
 				((CurveMarkerDlg)f).comboLabel.Text = name;
 				Ui.Press(f, "OK");

@@ -58,6 +58,8 @@ namespace CalteBex.Tests
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			Form last = null;
+			// an error in an answer, or in the dialog's handler it calls, closes the open dialogs and fails the run
+			Exception error = null;
 			timer.Tick += delegate
 			{
 				ArrayList forms = new ArrayList(Application.OpenForms);
@@ -70,7 +72,20 @@ namespace CalteBex.Tests
 					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 					messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
 					Action<Form> answer = text == null && queue.Count > 0 ? queue.Dequeue() : (Action<Form>)(g => g.Close());
-					f.BeginInvoke(new Action(() => answer(f)));
+					f.BeginInvoke(new Action(() =>
+					{
+						try
+						{
+							answer(f);
+						}
+						catch (Exception e)
+						{
+							error = error ?? e;
+							foreach (Form open in new ArrayList(Application.OpenForms))
+								if (open.Modal)
+									open.Close();
+						}
+					}));
 					break;
 				}
 			};
@@ -83,6 +98,8 @@ namespace CalteBex.Tests
 			{
 				timer.Stop();
 			}
+			if (error != null)
+				throw new InvalidOperationException("A dialog failed", error);
 			return messages;
 		}
 

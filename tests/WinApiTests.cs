@@ -29,6 +29,11 @@ namespace CalteBex.Tests
 			var messages = Ui.Run(() => Ui.Mouse(ctrl, "MouseDown", MouseButtons.Right, axis.X + axis.Width / 2, axis.Y + axis.Height / 2),
 				f =>
 				{
+					((AxisDlg)f).txtMin.Text = "";
+					Ui.Press(f, "OK");
+				},
+				f =>
+				{
 					AxisDlg dlg = (AxisDlg)f;
 					dlg.txtMin.Text = "10";
 					dlg.txtMax.Text = "5";
@@ -39,7 +44,7 @@ namespace CalteBex.Tests
 					stillOpen = f is AxisDlg && f.Visible;
 					Ui.Press(f, "Cancel");
 				});
-			Assert.Equal(new[] {"Axis Property", "Wrong data range!", "Axis Property"}, messages);
+			Assert.Equal(new[] {"Axis Property", "Please enter a number in each number box!", "Axis Property", "Wrong data range!", "Axis Property"}, messages);
 			Assert.True(stillOpen);
 			ctrl.FindForm().Close();
 		}

@@ -602,8 +602,18 @@ namespace CalteBex
 
         private void btnOK_Click(object sender, System.EventArgs e)
         {
-            Double nMin = Convert.ToDouble(txtMin.Text); 
-            Double nMax = Convert.ToDouble(txtMax.Text);
+            Double nMin, nMax;
+            Single nIncrement, nWidth;
+            Int32 nSmallTick;
+            Int64 nAngle;
+            if (!Double.TryParse(txtMin.Text, out nMin) || !Double.TryParse(txtMax.Text, out nMax) || !Single.TryParse(txtTickInterval.Text, out nIncrement)
+              || !Int32.TryParse(txtSamllTick.Text, out nSmallTick) || !Int64.TryParse(txtTickAngle.Text, out nAngle)
+              || !Single.TryParse(txtMajorWidth.Text, out nWidth) || !Single.TryParse(txtMinorWidth.Text, out nWidth))
+            {
+              MessageBeep(0);
+              MessageBox.Show("Please enter a number in each number box!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+              return;
+            }
             Invalidate();	
             
             // Determines whether and how axis ticks appear
@@ -622,7 +632,6 @@ namespace CalteBex
             }
             else if (radioBtnLinear.Checked) 
             {
-              Single nIncrement = Convert.ToSingle(txtTickInterval.Text);
               if (nIncrement == 0) 
               {   
                 MessageBeep(0);
@@ -668,6 +677,7 @@ namespace CalteBex
                  m_nFont = dlg.Font ;
                  m_nFontColor  =  dlg.Color;
               }				
+              dlg.Dispose();
         }
 
         private void AxisDlg_Load(object sender, System.EventArgs e)

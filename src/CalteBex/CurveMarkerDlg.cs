@@ -36,6 +36,12 @@ namespace CalteBex
         private void btnOK_Click(object sender, EventArgs e)
         {
             base.Invalidate();
+            float nSize;
+            if (!float.TryParse(this.txtSize.Text, out nSize))
+            {
+                MessageBox.Show("Please enter a number for the size!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             string item = this.txtLabel.Text;
             bool flag = true;
             if (m_pNameList.Count != 0)
@@ -56,7 +62,7 @@ namespace CalteBex
                 m_pNameList.Add(item);
                 this.m_pMarker.Name = item;
                 this.m_pMarker.Symbol = (BYSymbol)this.comboType.SelectedIndex;
-                this.m_pMarker.Size = Convert.ToSingle(this.txtSize.Text);
+                this.m_pMarker.Size = nSize;
                 this.m_pMarker.Type = this.checkBoxDataPt.Checked ? BYDrawItemType.PointMarker : BYDrawItemType.ArrowMarker;
                 if (this.checkBoxLabel.Checked)
                 {
@@ -91,7 +97,7 @@ namespace CalteBex
                 }
                 this.txtLabel.Enabled = false;
                 this.txtLabel.Visible = false;
-                int index = this.comboLabel.FindString(this.txtLabel.Name);
+                int index = this.comboLabel.FindString(this.m_pMarker.Name);
                 if (index != -1)
                 {
                     this.comboLabel.SelectedIndex = index;

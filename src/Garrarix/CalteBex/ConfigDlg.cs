@@ -226,10 +226,16 @@ namespace CalteBex
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			double nSampleInterval, nStartValue;
+			if (!double.TryParse(txtSampleInterval.Text, out nSampleInterval) || !double.TryParse(txtStartValue.Text, out nStartValue))
+			{
+				MessageBox.Show("Please enter numbers for the sample interval and the start value!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			m_nLegendPosition = m_nLegendCodes[comboLegend.SelectedIndex];
 			m_nCursor = (CursorType)comboCursor.SelectedIndex;
-			m_pScene.SampleInterval = Convert.ToDouble(txtSampleInterval.Text);
-			m_pScene.StartValue = Convert.ToDouble(txtStartValue.Text);
+			m_pScene.SampleInterval = nSampleInterval;
+			m_pScene.StartValue = nStartValue;
 			m_pScene.RenderSetting.CurFont = m_nFont;
 			m_pScene.BackImage = txtBKImage.Text;
 			m_pScene.Geom.LegendPos = checkBoxLegend.Checked ? m_nLegendPosition : -1;
