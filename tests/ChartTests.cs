@@ -56,6 +56,22 @@ namespace CalteBex.Tests
 		}
 
 		[Fact]
+		public void CurvesLookUpAndTakeMoreValues()
+		{
+			CScene scene = new CScene();
+			// an x-y curve with its x in order answers a y for an x
+			CPointSet xy = scene.CreateCurve("xy", new double[] {10, 30, 50}, new double[] {20, 60, 40});
+			double y = 0;
+			Assert.True(xy.GetYFromX(30, ref y));
+			Assert.Equal(60, y);
+			// a single column of values goes on an evenly sampled curve
+			CPointSet even = scene.CreateCurve("even", 0, 1, new double[] {1, 2, 3});
+			even.AddData(new double[,] {{4}, {5}});
+			Assert.Equal(new double[] {1, 2, 3, 4, 5}, even.Y);
+			Assert.Equal(4, even.X[4]);
+		}
+
+		[Fact]
 		public void RangeTakesInEveryPrimaryCurve()
 		{
 			CScene scene = new CScene();

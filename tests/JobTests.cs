@@ -314,6 +314,12 @@ namespace CalteBex.Tests
 			CPointSet sine = (CPointSet)ctrl.GetObject("sine");
 			double y0 = sine.Y[0];
 			ctrl.Action(19);
+			// a press on the line between two samples picks the point of the line under it
+			Point between = Ui.At(ctrl, 35.5, (sine.Y[35] + sine.Y[36]) / 2);
+			Ui.Mouse(ctrl, "MouseDown", MouseButtons.Left, between.X, between.Y);
+			Ui.Mouse(ctrl, "MouseUp", MouseButtons.Left, between.X, between.Y);
+			Assert.InRange(ctrl.Scene.Cursor.CursorPoint.X, 35.3, 35.7);
+			Assert.InRange(ctrl.Scene.Cursor.CursorPoint.Y, sine.Y[36] - 1, sine.Y[35] + 1);
 			Ui.HoldCtrl(true);
 			Ui.Drag(ctrl, Ui.At(ctrl, 45, sine.Y[45]), Ui.At(ctrl, 55, sine.Y[45] + 10));
 			Ui.HoldCtrl(false);
@@ -431,6 +437,15 @@ namespace CalteBex.Tests
 			Assert.Equal(new double[] {30, 90, 90, 150, 120}, ((CPointSet)ctrl.GetObject("points")).Y);
 			Ui.Paint(ctrl);
 			Assert.True(ctrl.vAxis.Maximum >= 150);
+			// a function that can't be read leaves the curve as it is
+			RightClickOn("points", 2);
+			List<string> shown = Ui.Run(() => Ui.Menu(ctrl, "Modify Curve"), f =>
+			{
+				((FuncXDlg)f).txtFuncX.Text = "(x+y";
+				Ui.Press(f, "OK");
+			});
+			Assert.Equal("The function could not be read.", shown.Last());
+			Assert.Equal(new double[] {30, 90, 90, 150, 120}, ((CPointSet)ctrl.GetObject("points")).Y);
 		}
 
 		[Fact]

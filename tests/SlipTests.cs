@@ -100,6 +100,7 @@ namespace CalteBex.Tests
 		{
 			CalteBexCtrl ctrl = Ui.NewChart();
 			ctrl.Scene.CreateCurveFunc("gen", 0, 1, new double[] {1, 2, 3}).Function = "x+1";
+			ctrl.GetObject("sine").Description = "a wave";
 			Ui.Paint(ctrl);
 			Annotate(ctrl, "Region", Ui.At(ctrl, 20, 70), Ui.At(ctrl, 40, 30));
 			string file = Path.Combine(Path.GetTempPath(), "caltebex-" + Guid.NewGuid().ToString("N") + ".DAT");
@@ -110,6 +111,7 @@ namespace CalteBex.Tests
 			Ui.Run(() => ctrl.Action(3), Ui.File(file), Ui.Ok);
 			Assert.Equal(new[] {"sine", "points", "gen", "Region"}.Length, ctrl.Scene.Objects.Count);
 			Assert.Equal("x+1", ((CurveEx)ctrl.GetObject("gen")).Function);
+			Assert.Equal("a wave", ctrl.GetObject("sine").Description);
 			CDrawItem item = (CDrawItem)ctrl.Scene.Objects[3];
 			Assert.Equal(BYDrawItemType.RectangleArea, item.Type);
 			Assert.InRange(item.m_nPosition[0], 19, 21);

@@ -106,7 +106,7 @@ namespace CalteBex
 					switch( dataType ){
 					case (int)DataFlag.BYFLOAT:
 						float[]	   f = m_pData.flt;
-						while ( f[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && f[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
 						m_nParam.flt.m_nMin = f[i];
 						m_nParam.flt.m_nMax = f[i];
 
@@ -123,7 +123,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYDOUBLE:
 						double[]	d = m_pData.dbl;
-						while ( d[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && d[i] == m_nParam.dbl.m_nUndefinedValue ) i ++;
 						m_nParam.dbl.m_nMin = d[i];
 						m_nParam.dbl.m_nMax = d[i];
 
@@ -140,7 +140,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYSHORT:
 						short[]	   s = m_pData.sht;
-						while ( s[i] == m_nParam.sht.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && s[i] == m_nParam.sht.m_nUndefinedValue ) i ++;
 						m_nParam.sht.m_nMin = s[i];
 						m_nParam.sht.m_nMax = s[i];
 
@@ -157,7 +157,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYBYTE:
 						byte[]	   b = m_pData.byt;
-						while ( b[i] == m_nParam.byt.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && b[i] == m_nParam.byt.m_nUndefinedValue ) i ++;
 						m_nParam.byt.m_nMin = b[i];
 						m_nParam.byt.m_nMax = b[i];
 
@@ -174,7 +174,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYCHAR:
 						sbyte[]	c = m_pData.chr;
-						while ( c[i] == m_nParam.chr.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && c[i] == m_nParam.chr.m_nUndefinedValue ) i ++;
 						m_nParam.chr.m_nMin = c[i];
 						m_nParam.chr.m_nMax = c[i];
 
@@ -194,7 +194,7 @@ namespace CalteBex
 					switch( dataType ){
 					case (int)DataFlag.BYFLOAT:
 						float[]	   f = m_pData.flt;
-						while ( f[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && f[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
 						m_nParam.flt.m_nMin = f[i];
 						m_nParam.flt.m_nMax = f[i];
 
@@ -211,7 +211,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYDOUBLE:
 						double[]	   d = m_pData.dbl;
-						while ( d[i] == m_nParam.flt.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && d[i] == m_nParam.dbl.m_nUndefinedValue ) i ++;
 						m_nParam.dbl.m_nMin = d[i];
 						m_nParam.dbl.m_nMax = d[i];
 
@@ -226,7 +226,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYSHORT:
 						short[]	   s = m_pData.sht;
-						while ( s[i] == m_nParam.sht.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && s[i] == m_nParam.sht.m_nUndefinedValue ) i ++;
 						m_nParam.sht.m_nMin = s[i];
 						m_nParam.sht.m_nMax = s[i];
 
@@ -257,7 +257,7 @@ namespace CalteBex
 						break;
 					case (int)DataFlag.BYCHAR:
 						sbyte[]	c = m_pData.chr;
-						while ( c[i] == m_nParam.chr.m_nUndefinedValue ) i ++;
+						while ( i < m_nPoints - 1 && c[i] == m_nParam.chr.m_nUndefinedValue ) i ++;
 						m_nParam.chr.m_nMin = c[i];
 						m_nParam.chr.m_nMax = c[i];
 
@@ -275,7 +275,8 @@ namespace CalteBex
 					}
 				}
 			}else{
-				while ( pFlag[i] != 1 ) i++;
+				while ( i < m_nPoints && pFlag[i] != 1 ) i++;
+				if ( i == m_nPoints ) return false;
 
 				switch( dataType ){
 				case (int)DataFlag.BYFLOAT:

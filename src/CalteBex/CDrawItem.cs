@@ -142,6 +142,7 @@ namespace CalteBex
                     if(m_strName != null && m_strName != "" && labelOn)
                         g.DrawString(m_strName, pSetting.CurFont,
                             brush1, pt);
+                    brush1.Dispose();
                     break;
 
                 case BYDrawItemType.VerticalStrip:
@@ -259,6 +260,9 @@ namespace CalteBex
                     }
                     break;
             }
+            brush.Dispose();
+            pen.Dispose();
+            pen1.Dispose();
         }
 
         protected CDrawItem(SerializationInfo info, StreamingContext context)

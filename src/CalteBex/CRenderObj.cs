@@ -81,12 +81,16 @@ namespace CalteBex
 		protected CRenderObj( SerializationInfo info, StreamingContext context) 
 		{ // serialize in
 			int dummy = info.GetInt32( "schema" );
+			foreach ( SerializationEntry entry in info )
+				if ( entry.Name == "Description" )
+					m_strDescription = (string)entry.Value;
 		}
 
 		// methods
 		public virtual void GetObjectData( SerializationInfo info, StreamingContext context ) 
 		{ // serialize out
 			info.AddValue("schema", schema);
+			info.AddValue("Description", m_strDescription);
 		}
 	}
 }

@@ -113,11 +113,19 @@ namespace CalteBex
         protected CRenderProperty(SerializationInfo info, StreamingContext context)
         {
             int j = info.GetInt32("schema");
+            m_nMode = info.GetUInt32("Mode");
+            m_nColor = (Color)info.GetValue("CurColor", typeof(Color));
+            m_bVisible = info.GetBoolean("Visible");
+            m_bDirty = info.GetBoolean("Dirty");
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("schema", schema);
+            info.AddValue("Mode", m_nMode);
+            info.AddValue("CurColor", m_nColor);
+            info.AddValue("Visible", m_bVisible);
+            info.AddValue("Dirty", m_bDirty);
         }
     }
 }

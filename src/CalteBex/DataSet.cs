@@ -29,8 +29,6 @@ namespace CalteBex
                 if((m_pPoints[i]-m_pPoints[i-1]) > 1)
                 {
                     nSeg ++;
-
-                    i ++;
                 }
             }
 

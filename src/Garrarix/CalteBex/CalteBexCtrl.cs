@@ -1265,7 +1265,8 @@ namespace CalteBex
 			if(dlg.ShowDialog() == DialogResult.OK)
 			{
 	
-				dlg.m_pMarker.Index = (int)Scene.Cursor.m_pCur.PointOnCurve(Scene.Cursor.m_nCursorS, Scene.hAxis, Scene.vAxis, new PointF());
+				PointF ptOnCurve = new PointF();
+				dlg.m_pMarker.Index = (int)Scene.Cursor.m_pCur.PointOnCurve(Scene.Cursor.m_nCursorS, Scene.hAxis, Scene.vAxis, ref ptOnCurve);
 				pDrawItem.Index.ToString();
 				Scene.Cursor.m_pCur.AddItem(dlg.m_pMarker);
 				Scene.Dirty = true;
@@ -1338,7 +1339,7 @@ namespace CalteBex
 				CPointSet pCur = (CPointSet)myEnumerator.Current;
 				CCurveProperty curProp = (CCurveProperty)pCur.Property;
 				CAxis pax = Scene.InternalGetAxis(-1);
-				resultIdx = (int)pCur.PointOnCurve(point, Scene.hAxis, pax, ptTemp);
+				resultIdx = (int)pCur.PointOnCurve(point, Scene.hAxis, pax, ref ptTemp);
                 wCursor.m_nDataIndex = resultIdx;
 				if( resultIdx > -1)
 				{
@@ -1908,7 +1909,8 @@ namespace CalteBex
 			if(dlg.ShowDialog() == DialogResult.OK)
 			{
 				SetBusy(true);
-				Scene.Cursor.m_pCur.ModifyByFunction(dlg.txtFuncX.Text);
+				if(!Scene.Cursor.m_pCur.ModifyByFunction(dlg.txtFuncX.Text))
+					MessageBox.Show("The function could not be read.", "Modify Curve");
 				Scene.Dirty = true;
 				SetBusy(false);
 				Invalidate(false);

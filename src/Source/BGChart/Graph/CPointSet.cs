@@ -41,8 +41,9 @@ namespace CalteBex
 				int val = value;
 				if (val != m_nNumberOfPoints)
 				{
-					m_ListAttrs = null;
+					m_ListAttrs.Clear();
 				}
+				m_nNumberOfPoints = val;
 			}
 		}
 
@@ -91,6 +92,7 @@ namespace CalteBex
 				SizeF s = gs.MeasureString(m_strName, pSetting.CurFont);
 				p.X -= (int)(s.Width/2);
 				gs.DrawString(m_strName, pSetting.CurFont, myBrush, p.X, p.Y);
+				myBrush.Dispose();
 			}
 			//draw points
 			if (pro.IsMode(2))
@@ -105,6 +107,8 @@ namespace CalteBex
 				{
 					GraphUtils.DrawSymbol(gs, pSca[i], pro.Symbol, pen, brush, (int)pro.PointSize);
 				}
+				brush.Dispose();
+				pen.Dispose();
 			}
 			//draw lines
 			if (pro.IsMode(1))
@@ -122,6 +126,7 @@ namespace CalteBex
 					Point[] pSca = new Point[n];
 					pSetting.World2Screen (n, m_px, m_py, pSca);
 					gs.DrawLines(pen, pSca);
+					pen.Dispose();
 				}
 			}
 			//draw Area
@@ -133,6 +138,8 @@ namespace CalteBex
 				Point[] pSca = new Point[n];
 				pSetting.World2Screen (n, m_px, m_py, pSca);
 				gs.FillPolygon(myBrush, pSca);
+				myBrush.Dispose();
+				myPen.Dispose();
 			}
 
 			//draw drawiItems
@@ -186,7 +193,7 @@ namespace CalteBex
 			int m = data.GetLength(0);
 			int n0 = m_py.GetLength(0);
 
-			int r = data.Rank;
+			int r = data.GetLength(1);
 			if (r == 1)
 			{
 				m_px = new double[n0+m];
@@ -286,6 +293,7 @@ namespace CalteBex
 				else
 					if (m_px[0] < m_px [m_nNumberOfPoints-1])
 				{
+					pro.AddMode(4096);
 					for (j = 1; j< m_nNumberOfPoints; j++)
 					{
 						if (m_px[j] < m_px[j-1])
@@ -600,7 +608,7 @@ namespace CalteBex
 			}
 		}
 
-		internal int PointOnCurve(CRenderSetting pSetting, System.Drawing.Point point, PointF pt)
+		internal int PointOnCurve(CRenderSetting pSetting, System.Drawing.Point point, ref PointF pt)
 		{
 			int index = 0;
 			double dx, dy, dMin, dis;
@@ -680,7 +688,7 @@ namespace CalteBex
 				double x0= StartValue;
 				double interval;
 				interval = SampleInterval;
-				double xp = pSetting.WX2SX(point.X);
+				double xp = pSetting.SX2WX(point.X);
 				if (xp < x0 || xp > (x0 + (NumberOfPoints - 1)* interval))
 				{
 					return -2;
@@ -735,7 +743,7 @@ namespace CalteBex
 		}
 
 		//On Multi Dimensional
-		internal long PointOnCurve(Point point, CAxis hAxis, CAxis vAxis, PointF pt)
+		internal long PointOnCurve(Point point, CAxis hAxis, CAxis vAxis, ref PointF pt)
 		{
 			int index = 0;
 			double dx, dy, dMin, dis;
@@ -1058,6 +1066,9 @@ namespace CalteBex
 			pPt[0].X += 2;
 			pPt[0].Y = pPt[0].Y - (int)strSize.Height/2;
 			gs.DrawString (strLabel, font, stringBrush, pPt[0]);	
+			myPen.Dispose();
+			stringBrush.Dispose();
+			drawBrush.Dispose();
 
 			sz.Width += iWidth;
 
@@ -1070,7 +1081,7 @@ namespace CalteBex
 			RectangleF rct;
 			switch (iSym)
 			{
-				case BYSymbol.NONE:
+				case BYSymbol.CIRCLE:
 					rct = new RectangleF();
 					rct.Width = iOff*2;
 					rct.Height = 2*iOff;
@@ -1162,10 +1173,12 @@ namespace CalteBex
 			pPara[0] = 1;
 			pPara[1] = 1;
 			msg = pa.ParseMathExpress(strFunc, 2, pPara, ref dResult, true);
+			if (msg != "")
+				return false;
 			msg = pa.GetVariables();
 			char[] s = msg.ToLower().ToCharArray();
 			long i, j, k;
-			if (s[0] == 'x')
+			if (s.Length > 0 && s[0] == 'x')
 			{
 				i = 0;
 				j = 1;
@@ -1183,7 +1196,7 @@ namespace CalteBex
 			}
 			Dirty = true;
 			MakeReady();
-			return false;
+			return true;
 		}
 
 		#region serialization
