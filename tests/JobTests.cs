@@ -7,7 +7,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Xunit;
@@ -146,7 +145,8 @@ namespace CalteBex.Tests
 			using (FileStream fs = File.Create(file))
 				new BinaryFormatter().Serialize(fs, new ArrayList {"not a curve"});
 			File.WriteAllText(file + ".memo", "1");
-			Assert.Throws<SerializationException>(() => Ui.Run(() => ctrl.Action(3), Ui.File(file), Ui.Ok));
+			List<string> shown = Ui.Run(() => ctrl.Action(3), Ui.File(file), Ui.Ok);
+			Assert.Equal("A scene file does not hold System.Collections.ArrayList.", shown.Last());
 			Assert.DoesNotContain(ctrl.Scene.Objects.Cast<object>(), o => o is ArrayList);
 			// the file is closed again
 			File.Delete(file);

@@ -1576,6 +1576,10 @@ namespace CalteBex
 					for(int i=0;i<num;i++)
 						Scene.Objects.Add(bf.Deserialize(file));
 				}
+				catch(Exception ex)
+				{
+					MessageBox.Show(ex.Message, "Open file failed!");
+				}
 				finally
 				{
 					file.Close();
