@@ -2144,11 +2144,12 @@ namespace CalteBex
                             strComment				= strLine;
 
                             strLine					= sr.ReadLine();
-                            if (strLine != null)
-                                pos					+= strLine.Length + 2;
 
                             if (strLine != null)
+                            {
+                                pos					+= strLine.Length + 2;
                                 bOkay				= true;
+                            }
                             else
                                 bOkay				= false;
                             break;

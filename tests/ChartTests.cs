@@ -95,14 +95,21 @@ namespace CalteBex.Tests
 			Assert.Equal(5.25, five.vAxis.Maximum, 9);
 		}
 
+		// a horizontal axis of this width and range, scaled
+		static CAxis Axis(int width, double min, double max)
+		{
+			CAxis axis = new CAxis();
+			axis.SetLocation(new Rectangle(0, 0, width, 20));
+			axis.Minimum = min;
+			axis.Maximum = max;
+			axis.GetScale();
+			return axis;
+		}
+
 		[Fact]
 		public void TickValuesStepThroughTheAxisRange()
 		{
-			CAxis axis = new CAxis();
-			axis.SetLocation(new Rectangle(0, 0, 500, 20));
-			axis.Minimum = 3;
-			axis.Maximum = 97;
-			axis.GetScale();
+			CAxis axis = Axis(500, 3, 97);
 			List<double> ticks = new List<double>();
 			for (double f = axis.GetFirstTick(); f != BYConstants.BYUNDEFINEDDOUBLE; f = axis.GetNextTick())
 				ticks.Add(f);
@@ -113,8 +120,7 @@ namespace CalteBex.Tests
 		public void AxisKeepsItsScaleRules()
 		{
 			// end on a big tick: the auto-scaled range stops at a maximum limit above the data, and goes on without one
-			CAxis axis = new CAxis();
-			axis.SetLocation(new Rectangle(0, 0, 500, 20));
+			CAxis axis = Axis(500, 3, 97);
 			axis.Minimum = 3;
 			axis.Maximum = 97;
 			axis.EndOnBigTic = true;
@@ -126,11 +132,7 @@ namespace CalteBex.Tests
 			axis.GetScale();
 			Assert.Equal(100, axis.Maximum);
 			// a log scale set on a prepared axis maps by the log
-			CAxis log = new CAxis();
-			log.SetLocation(new Rectangle(0, 0, 600, 20));
-			log.Minimum = 1;
-			log.Maximum = 1000;
-			log.GetScale();
+			CAxis log = Axis(600, 1, 1000);
 			log.LogScale = true;
 			Assert.InRange(log.WorldToScreen(10), 195, 205);
 		}
