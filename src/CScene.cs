@@ -438,7 +438,7 @@ namespace CalteBex
 
             if (rc != null)
             {
-                m_nRange = rc;
+                m_nRange = rc.Copy();
                 
                 bool IsFirst						= true;
 
@@ -504,7 +504,7 @@ namespace CalteBex
 
             if (rc2 != null)
             {
-                m_nRange = rc2;
+                m_nRange = rc2.Copy();
                 
                 bool IsFirst2 = true;
 

@@ -76,9 +76,13 @@ namespace CalteBex.Tests
 		{
 			CScene scene = new CScene();
 			scene.CreateCurve("a", 0, 1, new double[] {1, 2, 3});
-			scene.CreateCurve("b", new double[] {-5, 1}, new double[] {10, -4});
+			CPointSet b = scene.CreateCurve("b", new double[] {-5, 1}, new double[] {10, -4});
 			scene.CalculateRange();
 			Assert.Equal(new double[] {-5, 2, -4, 10}, new double[] {scene.hAxis.Minimum, scene.hAxis.Maximum, scene.vAxis.Minimum, scene.vAxis.Maximum});
+			// the first curve keeps its own range: without b the axes fit a alone
+			scene.Objects.Remove(b);
+			scene.CalculateRange();
+			Assert.Equal(new double[] {0, 2, 1, 3}, new double[] {scene.hAxis.Minimum, scene.hAxis.Maximum, scene.vAxis.Minimum, scene.vAxis.Maximum});
 		}
 
 		[Fact]

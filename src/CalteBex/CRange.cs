@@ -13,6 +13,12 @@ namespace CalteBex
 		public double Ymin = 0;
 		public double Ymax = 0;
 
+		// a range of its own with the same values
+		public CRange Copy()
+		{
+			return (CRange)MemberwiseClone();
+		}
+
 		// grows this range to hold the other one
 		public void Expand(CRange range)
 		{
