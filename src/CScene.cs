@@ -2115,10 +2115,10 @@ namespace CalteBex
 
             FileStream fl							= new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.None);
             StreamReader sr							= new StreamReader(fl);
-            long pos								= fl.Position;
+            long pos								= fl.Position;//lines read before the data
             strLine									= sr.ReadLine();
             if (strLine != null)
-                pos									+= strLine.Length + 2;
+                pos++;
 
             if (headerRow >= 0)
             {
@@ -2127,7 +2127,7 @@ namespace CalteBex
                     strComment						= strLine;
                     strLine							= sr.ReadLine();
                     if (strLine != null)
-                        pos							+= strLine.Length + 2;
+                        pos++;
                 }
             }
             while (bOkay && strLine != null)
@@ -2147,7 +2147,7 @@ namespace CalteBex
 
                             if (strLine != null)
                             {
-                                pos					+= strLine.Length + 2;
+                                pos++;
                                 bOkay				= true;
                             }
                             else
@@ -2297,7 +2297,10 @@ namespace CalteBex
                 pXa[j]							= new double[nPointsOfOneList];
             }
 
-            fl.Seek(old, SeekOrigin.Begin);
+            fl.Seek(0, SeekOrigin.Begin);
+            sr.DiscardBufferedData();
+            for (long n = 0; n < old; n++)
+                sr.ReadLine();
             if (nDataCol == 1)
             {
                 while ((strLine = sr.ReadLine()) != null)

@@ -86,6 +86,11 @@ namespace CalteBex.Tests
 			Import(dlg => {}, "weather.txt");
 			Assert.Equal(3, ctrl.Scene.CurvesList.Count);
 			Assert.Equal(new double[] {0, 2.5, 7}, ((CPointSet)ctrl.GetObject("rain")).Y);
+			// the same file with line ends of one byte
+			string lf = Path.Combine(dir, "weather.txt");
+			File.WriteAllText(lf, File.ReadAllText(Data("weather.txt")).Replace("\r\n", "\n"));
+			Import(dlg => {}, lf);
+			Assert.Equal(new double[] {12, 15, 11}, ((CPointSet)ctrl.GetObject("temp")).Y);
 		}
 
 		[Fact]
