@@ -2115,7 +2115,7 @@ namespace CalteBex
 
             FileStream fl							= new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.None);
             StreamReader sr							= new StreamReader(fl);
-            long pos								= fl.Position;//lines read before the data
+            long pos								= 0;//lines read before the data
             strLine									= sr.ReadLine();
             if (strLine != null)
                 pos++;
