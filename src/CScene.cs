@@ -1429,7 +1429,7 @@ namespace CalteBex
                                 if (pObj.GetType() == typeof(CPointSet))
                                 {
                                     CCurveProperty pProp		= (CCurveProperty)((CPointSet)pObj).Property;
-                                    pProp.LineStyle = (DashStyle)104;
+                                    pProp.LineStyle = (DashStyle)BYLineType.BY_LINE_BARTOZERO;
                                 }
 
                                 if (pObj.Property.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY))
@@ -1449,7 +1449,7 @@ namespace CalteBex
                                 if (pObj.GetType() == typeof(CPointSet))
                                 {
                                     CCurveProperty pProp		= (CCurveProperty)((CPointSet)pObj).Property;
-                                    pProp.LineStyle				= (DashStyle)DashStyle.Solid;
+                                    pProp.LineStyle				= DashStyle.Solid;
                                 }
 
                                 if (pObj.Property.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY))
@@ -1489,7 +1489,7 @@ namespace CalteBex
                                 if (pObj.GetType() == typeof(CPointSet))
                                 {
                                     CCurveProperty pProp		= (CCurveProperty)((CPointSet)pObj).Property;
-                                    pProp.LineStyle				= (DashStyle)104;
+                                    pProp.LineStyle				= (DashStyle)BYLineType.BY_LINE_BARTOZERO;
                                 }
                                 if (!(pObj.Property.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY)))
                                 {
@@ -1508,7 +1508,7 @@ namespace CalteBex
                                 if (pObj.GetType() == typeof(CPointSet))
                                 {
                                     CCurveProperty pProp		= (CCurveProperty)((CPointSet)pObj).Property;
-                                    pProp.LineStyle				= (DashStyle)DashStyle.Solid;
+                                    pProp.LineStyle				= DashStyle.Solid;
                                 }
 
                                 if (!(pObj.Property.IsMode((uint)CurveMode.BY_XYAXIS_SECONDARY)))
@@ -2019,8 +2019,8 @@ namespace CalteBex
 
             if (strExt == "csv" || strExt == "txt")
             {
-                RemoveAllItems((long)2);
-                RemoveAllItems((long)3);
+                RemoveAllItems(2);
+                RemoveAllItems(3);
                 RenderSetting.AddMode((uint)DrawingMode.BY_RANGE_SET);
 
                 if (BackGroundStyle == 0)
@@ -2067,8 +2067,8 @@ namespace CalteBex
                 {
                     if (dlg.m_bNewGraph)
                     {
-                        RemoveAllItems((long)2);
-                        RemoveAllItems((long)3);
+                        RemoveAllItems(2);
+                        RemoveAllItems(3);
                     }
                     
                     RenderSetting.AddMode((uint)DrawingMode.BY_RANGE_SET);
@@ -2543,8 +2543,8 @@ namespace CalteBex
             pCurve.Name							= name;
 
             CCurveProperty pProp				= (CCurveProperty)pCurve.Property;
-            pProp.AddMode(2);
-            pProp.ClearMode(1);
+            pProp.AddMode(CCurveProperty.modePoint);
+            pProp.ClearMode(CCurveProperty.modeLine);
             pProp.Symbol						= BYSymbol.CROSS;
             pProp.PointSize						= 5f;
             pProp.PointColor					= Color.Black;

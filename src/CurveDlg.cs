@@ -389,15 +389,15 @@ namespace CalteBex
 			pMod.Symbol = (BYSymbol)this.comboSymbol.SelectedIndex;
 			
 			if(pMod.Symbol == BYSymbol.NONE)
-				pMod.ClearMode(2u);
+				pMod.ClearMode(CCurveProperty.modePoint);
 			else
-				pMod.AddMode(2u);
+				pMod.AddMode(CCurveProperty.modePoint);
 			pMod.PointSize = nPointSize;
 
 			if(radioBtnPri.Checked)
-				pMod.ClearMode(2048u);
+				pMod.ClearMode(CCurveProperty.modeSecondAxis);
 			else
-				pMod.AddMode(2048u);
+				pMod.AddMode(CCurveProperty.modeSecondAxis);
 
 			m_pCurve.Name = this.txtLabel.Text;		
 			pMod.LineWidth = nLineWidth;
@@ -427,7 +427,7 @@ namespace CalteBex
 			comboSymbol.SelectedIndex = (int)pMod.Symbol;
 			txtSymbolSize.Text = pMod.PointSize.ToString();
 			
-			if(pMod.IsMode(2048u))
+			if(pMod.IsMode(CCurveProperty.modeSecondAxis))
 				radioBtnSec.Checked = true;
 			else
 				radioBtnPri.Checked = true;

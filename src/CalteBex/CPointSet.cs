@@ -84,7 +84,7 @@ namespace CalteBex
 			{
 				MakeReady();
 			}
-			if (pro.IsMode(32768))
+			if (pro.IsMode(CCurveProperty.modeLabel))
 			{
 				SolidBrush myBrush = new SolidBrush(pro.CurColor);
 				Point p = new Point();
@@ -95,7 +95,7 @@ namespace CalteBex
 				myBrush.Dispose();
 			}
 			//draw points
-			if (pro.IsMode(2))
+			if (pro.IsMode(CCurveProperty.modePoint))
 			{
 				int i;
 				int n = m_py.GetLength(0);
@@ -111,9 +111,9 @@ namespace CalteBex
 				pen.Dispose();
 			}
 			//draw lines
-			if (pro.IsMode(1))
+			if (pro.IsMode(CCurveProperty.modeLine))
 			{
-				if (pro.LineStyle == (DashStyle)104) //Values of the barchart
+				if (pro.LineStyle == (DashStyle)BYLineType.BY_LINE_BARTOZERO) //Values of the barchart
 				{
 					int [] pBase = null;
 					DrawSampleBar(pSetting, pBase);
@@ -130,7 +130,7 @@ namespace CalteBex
 				}
 			}
 			//draw Area
-			if (pro.IsMode(64)) //draw area
+			if (pro.IsMode(CCurveProperty.modeClose)) //draw area
 			{
 				SolidBrush myBrush = new SolidBrush(pro.FillColor);
 				Pen myPen = new Pen(System.Drawing.Color.BlueViolet);
@@ -285,20 +285,20 @@ namespace CalteBex
 				m_nRange.Ymin = yMin;
 				m_nRange.Ymax = yMax;
 				//check whether x is sorted
-				pro.ClearMode(4096);
+				pro.ClearMode(CCurveProperty.modeSimple);
 				if (m_nSampleInterval != 0)
 				{
-					pro.AddMode(4096);
+					pro.AddMode(CCurveProperty.modeSimple);
 				}
 				else
 					if (m_px[0] < m_px [m_nNumberOfPoints-1])
 				{
-					pro.AddMode(4096);
+					pro.AddMode(CCurveProperty.modeSimple);
 					for (j = 1; j< m_nNumberOfPoints; j++)
 					{
 						if (m_px[j] < m_px[j-1])
 						{
-							pro.ClearMode(4096);
+							pro.ClearMode(CCurveProperty.modeSimple);
 							break;
 						}
 					}
@@ -309,7 +309,7 @@ namespace CalteBex
 					{
 						if (m_px[j] > m_px[j-1])
 						{
-							pro.ClearMode(4096);
+							pro.ClearMode(CCurveProperty.modeSimple);
 							break;
 						}
 					}
@@ -885,7 +885,7 @@ namespace CalteBex
 				MakeReady();	
 
 			}
-			if (!pro.IsMode(4096))
+			if (!pro.IsMode(CCurveProperty.modeSimple))
 			{
 				return false;
 			}

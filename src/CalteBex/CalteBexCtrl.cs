@@ -273,7 +273,7 @@ namespace CalteBex
 		Point m_nCenter;
 		bool m_bLoading;
 
-		int m_nAnnotation;
+		BYDrawItemType m_nAnnotation;
 		string m_strPickedName;
 
 		public CScene Scene
@@ -515,7 +515,7 @@ namespace CalteBex
 			{
 				Scene.m_nZoomLevel = 9;
 			}
-			Scene.RenderSetting.ClearMode(131072u);
+			Scene.RenderSetting.ClearMode(CRenderSetting.modeAutoScale);
 			Scene.Dirty = true;
 			this.Invalidate();
 		}
@@ -526,7 +526,7 @@ namespace CalteBex
 			dlg.m_pMarker = pDrawItem;
 			if(dlg.ShowDialog() == DialogResult.OK)
 			{
-				m_nAnnotation = (int)pDrawItem.Type;
+				m_nAnnotation = pDrawItem.Type;
 				Scene.m_pCursor.m_pMarker = pDrawItem;
                 Scene.m_nPickingMode = pickingFlags.pickingAnnotation;
 				pDrawItem.Index.ToString();
@@ -593,7 +593,7 @@ namespace CalteBex
                         }
                     case pickingFlags.pickingAnnotation:
                         {
-                            if (m_nAnnotation == 2)
+                            if (m_nAnnotation == BYDrawItemType.ArrowMarker)
                             {
                                 Scene.m_pCursor.m_nX = (float)Scene.hAxis.ScreenToWorld(myPt.X);
                                 Scene.m_pCursor.m_nY = (float)Scene.vAxis.ScreenToWorld(myPt.Y);
@@ -623,7 +623,7 @@ namespace CalteBex
                     case pickingFlags.pickingCurve:
                         {
                             uint nMode = Scene.RenderSetting.Mode;
-                            if (nMode == 6u) //bites mode
+                            if (nMode == CRenderSetting.modeTrace) //bites mode
                                 break;
                             HitTest(gs, myPt, null);
                             if (Scene.m_pCursor.m_pCur != null)
@@ -653,7 +653,7 @@ namespace CalteBex
                         }
                     default:
                         {
-                            if (Scene.RenderSetting.IsMode(1024u))
+                            if (Scene.RenderSetting.IsMode(CRenderSetting.modeCursorOn))
                             {
                                 m_nScene.m_nCurCursor = m_nScene.m_pCursor.m_nCursor;
                                 Scene.RenderSetting.Screen2World(myPt, ref ptw);
@@ -773,7 +773,7 @@ namespace CalteBex
 									CPointSet pCurve = (CPointSet)myEnumerator.Current;
 									CCurveProperty pProp = (CCurveProperty)pCurve.Property;
 									
-									if(!pProp.IsMode(2048u))
+									if(!pProp.IsMode(CCurveProperty.modeSecondAxis))
 									{
 										if(pCurve.HitCheck(e.X, e.Y, Scene.RenderSetting))
 										{
@@ -795,7 +795,7 @@ namespace CalteBex
 								{
 									CPointSet pCurve = (CPointSet)myEnumerator.Current;
 									CCurveProperty pProp = (CCurveProperty)pCurve.Property;
-									if(pProp.IsMode(2048u))
+									if(pProp.IsMode(CCurveProperty.modeSecondAxis))
 									{
 										if(pCurve.HitCheck(e.X, e.Y, Scene.RenderSetting))
 										{
@@ -842,7 +842,7 @@ namespace CalteBex
                         {
                             if (Scene.Cursor.m_pMarker != null)
                             {
-                                if (m_nAnnotation != 2)
+                                if (m_nAnnotation != BYDrawItemType.ArrowMarker)
                                     AddAnnotation(gs, endPt);
                                 else
                                 {
@@ -888,7 +888,7 @@ namespace CalteBex
                             {
                                 CCurveProperty cp = (CCurveProperty)Scene.m_pCursor.m_pCur.Property;
                                 uint nMode = Scene.RenderSetting.Mode;
-                                if (nMode == 6u) //bites mode
+                                if (nMode == CRenderSetting.modeTrace) //bites mode
                                     return;
                                 short state;
                                 state = ImportDlg.GetKeyState(17);// VK_CONTROL);
@@ -909,7 +909,7 @@ namespace CalteBex
                         }
                     default:
                         {
-                            if (m_nScene.m_nCurCursor != 0)
+                            if (m_nScene.m_nCurCursor != CursorType.BY_CURSOR_NONE)
                                 this.Scene.m_nCurCursor = CursorType.BY_CURSOR_NONE;
                             break;
                         }
@@ -958,11 +958,11 @@ namespace CalteBex
 					CCurveProperty pProp = (CCurveProperty)pCurve.Property;
 					if(pCurve.Dirty)
 						Scene.Dirty = true;
-					if(!pProp.IsMode(2048u))
+					if(!pProp.IsMode(CCurveProperty.modeSecondAxis))
 					{
 						Scene.PrimaryAxis = true;
 					}
-					else if(pProp.IsMode(2048u) && Scene.RenderSetting.Mode != 6u)
+					else if(pProp.IsMode(CCurveProperty.modeSecondAxis) && Scene.RenderSetting.Mode != CRenderSetting.modeTrace)
 					{
 						Scene.SecondaryAxis = true;
 					}
@@ -1092,7 +1092,7 @@ namespace CalteBex
                 case pickingFlags.pickingAnnotation:
                     {
                         m_nPrevPoint = myPt;
-                        if (m_nAnnotation == 2)
+                        if (m_nAnnotation == BYDrawItemType.ArrowMarker)
                         {
                             Pen pen = new Pen(Scene.RenderSetting.FGColor, 1);
                             gs.DrawLine(pen, Scene.hAxis.WorldToScreen(Scene.Cursor.m_nX), Scene.vAxis.WorldToScreen(Scene.Cursor.m_nY), m_nPrevPoint.X, m_nPrevPoint.Y);
@@ -1211,7 +1211,7 @@ namespace CalteBex
                             this.CalculateMove(m_nPrevPoint, myPt, ref dx, ref dy);
                             m_nPrevPoint = myPt;
                             uint nMode = Scene.RenderSetting.Mode;
-                            if (nMode != 6u)
+                            if (nMode != CRenderSetting.modeTrace)
                             {
                                 Scene.m_pCursor.m_pCur.Move(dx, dy);
                                 Scene.UpdateCursorValue(gs, Scene.m_pCursor);
@@ -1225,7 +1225,7 @@ namespace CalteBex
 			
 			if(!drawM)
 			{
-				if(m_nScene.m_nCurCursor != 0 && m_nScene.m_pCursor.m_nCursorS != myPt)
+				if(m_nScene.m_nCurCursor != CursorType.BY_CURSOR_NONE && m_nScene.m_pCursor.m_nCursorS != myPt)
 				{
 					if(m_nScene.Geom.m_nDataRect.Contains(myPt))
 					{
@@ -1279,7 +1279,7 @@ namespace CalteBex
 			Scene.hAxis.SetZoomMode(false);
 			Scene.vAxis.SetZoomMode(false);
 			Scene.vAxis2.SetZoomMode(false);
-			Scene.RenderSetting.AddMode(131072u);
+			Scene.RenderSetting.AddMode(CRenderSetting.modeAutoScale);
 			Scene.hAxis.Minimum = Scene.m_Zoom[0].m_nXmin;
 			Scene.hAxis.Maximum = Scene.m_Zoom[0].m_nXmax;
 			Scene.vAxis.Minimum = Scene.m_Zoom[0].m_nYmin;
@@ -1439,23 +1439,23 @@ namespace CalteBex
 			Rectangle rc = new Rectangle(Math.Min(m_nStartPoint.X, myPt.X), Math.Min(m_nStartPoint.Y, myPt.Y), Math.Abs(m_nStartPoint.X - myPt.X), Math.Abs(m_nStartPoint.Y - myPt.Y));
 			switch(m_nAnnotation)
 			{
-			case 3:
-				// horizontal band
+			case BYDrawItemType.VerticalStrip:
+				// a strip over an x range
 				pMarker.worldRect = rc;
 				range.X = (float)Scene.hAxis.ScreenToWorld(rc.X);
 				range.Y = (float)Scene.hAxis.ScreenToWorld(rc.Right);
 				pMarker.m_nPosition[0] = Math.Min(range.X, range.Y);
 				pMarker.m_nPosition[2] = Math.Max(range.X, range.Y);
 				break;
-			case 4:
-				// vertical band
+			case BYDrawItemType.HorizontalStrip:
+				// a strip over a y range
 				pMarker.worldRect = rc;
 				range.X = (float)Scene.vAxis.ScreenToWorld(rc.Y);
 				range.Y = (float)Scene.vAxis.ScreenToWorld(rc.Bottom);
 				pMarker.m_nPosition[1] = Math.Min(range.X, range.Y);
 				pMarker.m_nPosition[3] = Math.Max(range.X, range.Y);
 				break;
-			case 5:
+			case BYDrawItemType.RectangleArea:
 				// rectangle in both directions
 				range.X = (float)Scene.vAxis.ScreenToWorld(rc.Y);
 				range.Y = (float)Scene.vAxis.ScreenToWorld(rc.Bottom);
@@ -1474,63 +1474,63 @@ namespace CalteBex
 		{
 			object sender = new object();
 			EventArgs e = new EventArgs();
-			switch( action )
+			switch( (CalteBexActionFlags)action )
 			{
-				case 1:
+				case CalteBexActionFlags.CALTEBEXIMPORT:
 					this.Import_Click(sender,e);
 					break;
-				case 2:
+				case CalteBexActionFlags.CALTEBEXEXPORT:
 					this.Export2_Click(sender,e);
 					break;
-				case 3:
+				case CalteBexActionFlags.CALTEBEXOPEN:
 					this.Open_Click(sender,e);
 					break;
-				case 4:
+				case CalteBexActionFlags.CALTEBEXSAVE:
 					this.Save_Click(sender,e);
 					break;
-				case 5:
+				case CalteBexActionFlags.CALTEBEXGRADIENT:
 					this.AddGradient_Click(sender,e);
 					break;
-				case 6:
+				case CalteBexActionFlags.CALTEBEXCORRELATION:
 					this.Correlation_Click(sender,e);
 					break;
-				case 7:
+				case CalteBexActionFlags.CALTEBEXSAVEIMAGE:
 					this.SaveImage_Click(sender,e);
 					break;
-				case 8:
+				case CalteBexActionFlags.CALTEBEXPRINT:
 					this.Print_Click(sender,e);
 					break;
-				case 10:
+				case CalteBexActionFlags.CALTEBEXPROPERTY:
 					this.Property_Click(sender,e);
 					break;
-				case 11:
+				case CalteBexActionFlags.CALTEBEXZOOMIN:
 					this.ZoomIn2_Click(sender,e);
 					break;
-				case 12:
+				case CalteBexActionFlags.CALTEBEXZOOMOUT:
 					this.ZoomOut_Click(sender,e);
 					break;
-				case 13:
+				case CalteBexActionFlags.CALTEBEXRESET:
 					this.Reset_Click(sender,e);
 					break;
-				case 14:
+				case CalteBexActionFlags.CALTEBEXAREAPICK:
 					this.PickingArea_Click(sender,e);
 					break;
-				case 15:
+				case CalteBexActionFlags.CALTEBEXANNOTATION:
 					this.AddAnnotation2_Click(sender,e);
 					break;
-				case 16:
+				case CalteBexActionFlags.CALTEBEXPICKASDATA:
 					PickAsData_Click(sender, e);
 					break;
-				case 17:
+				case CalteBexActionFlags.CALTEBEXPAN:
 					this.Pan_Click(sender,e);
 					break;
-				case 18:
+				case CalteBexActionFlags.CALTEBEXINTEGRATE:
 					this.Integrate_Click(sender,e);
 					break;
-				case 19:
+				case CalteBexActionFlags.CALTEBEXCURVEPICK:
 					this.PickingCurve_Click(sender,e);
 					break;
-				case 22:
+				case CalteBexActionFlags.CALTEBEXGENERATECURVE:
 					this.GenerateCurve_Click(sender,e);
 					break;
 			}
@@ -1746,7 +1746,7 @@ namespace CalteBex
 		{
             try
             {
-			if(Scene.RenderSetting.Mode == 10u)
+			if(Scene.RenderSetting.Mode == CRenderSetting.modeFunction)
 			{
 				OperationDlg dlg = new OperationDlg();
 
