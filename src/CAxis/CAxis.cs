@@ -371,56 +371,56 @@ namespace CalteBex
 			pDlg.radioBtnLinear.Checked = true;
 			pDlg.checkBoxAutoScale.Checked = m_bAutoScale;
 
-			((System.Windows.Forms.TextBox)pDlg.txtLabel).Text = m_strLabel;
-			((System.Windows.Forms.TextBox)pDlg.txtSamllTick).Text = m_nSmallTick.ToString();
+			pDlg.txtLabel.Text = m_strLabel;
+			pDlg.txtSmallTick.Text = m_nSmallTick.ToString();
 			pDlg.m_nTick = (Int32 )m_nTickCrossing;
 
 			if(m_pGrid!=null)
 			{
 				pDlg.checkBoxMajorGrid.Checked = (m_pGrid.m_nMode&1u)>0?true:false;
 				pDlg.checkBoxMinorGrid.Checked = (m_pGrid.m_nMode&2u)>0?true:false;
-				((System.Windows.Forms.ListControl)pDlg.comboMajorStyle).SelectedIndex = (Int32)m_pGrid.MajorGridLineStyle;
-				((System.Windows.Forms.ListControl)pDlg.comboMinorStyle).SelectedIndex = (Int32)m_pGrid.MinorGridLineStyle;
+				pDlg.comboMajorStyle.SelectedIndex = (Int32)m_pGrid.MajorGridLineStyle;
+				pDlg.comboMinorStyle.SelectedIndex = (Int32)m_pGrid.MinorGridLineStyle;
 
-				((System.Windows.Forms.TextBox)pDlg.txtMajorWidth).Text = m_pGrid.MajorGridLineWidth.ToString();
-				((System.Windows.Forms.TextBox)pDlg.txtMinorWidth).Text = m_pGrid.MinorGridLineWidth.ToString();
+				pDlg.txtMajorWidth.Text = m_pGrid.MajorGridLineWidth.ToString();
+				pDlg.txtMinorWidth.Text = m_pGrid.MinorGridLineWidth.ToString();
 
 				pDlg.m_nMajorColor = m_pGrid.MajorGridLineColor;
 				pDlg.m_nMinorColor = m_pGrid.MinorGridLineColor;
 			}
 			else
 			{
-				((System.Windows.Forms.ListControl)pDlg.comboMajorStyle).SelectedIndex = 0;
-				((System.Windows.Forms.ListControl)pDlg.comboMinorStyle).SelectedIndex = 0;
-				((System.Windows.Forms.TextBox)pDlg.txtMajorWidth).Text = "2";
-				((System.Windows.Forms.TextBox)pDlg.txtMinorWidth).Text = "1";
+				pDlg.comboMajorStyle.SelectedIndex = 0;
+				pDlg.comboMinorStyle.SelectedIndex = 0;
+				pDlg.txtMajorWidth.Text = "2";
+				pDlg.txtMinorWidth.Text = "1";
 				pDlg.checkBoxMajorGrid.Checked = false;
 				pDlg.checkBoxMinorGrid.Checked = false;
 			}
 
-			((System.Windows.Forms.TextBox)pDlg.txtTickAngle).Text = m_nTickStringAngle.ToString();
+			pDlg.txtTickAngle.Text = m_nTickStringAngle.ToString();
 
 			pDlg.m_nFont = m_nFont;
 			pDlg.m_nFontColor = m_nFontColor;
 
-			((System.Windows.Forms.TextBox)pDlg.txtTickInterval).Text = m_nLargeTickInterval.ToString();
+			pDlg.txtTickInterval.Text = m_nLargeTickInterval.ToString();
 
-			((System.Windows.Forms.TextBox)pDlg.txtMin).Text = m_nMin.ToString();
-			((System.Windows.Forms.TextBox)pDlg.txtMax).Text = m_nMax.ToString();
+			pDlg.txtMin.Text = m_nMin.ToString();
+			pDlg.txtMax.Text = m_nMax.ToString();
 
 			pDlg.checkBoxAutoScale.Checked = m_bAutoScale;
 			if(pDlg.ShowDialog() == DialogResult.OK) 
 			{
-				double fMax = Convert.ToDouble(((System.Windows.Forms.TextBox)pDlg.txtMax).Text);
-				double fMin= Convert.ToDouble(((System.Windows.Forms.TextBox)pDlg.txtMin).Text);
-				Int32 nSmallTick = Convert.ToInt32(((System.Windows.Forms.TextBox)pDlg.txtSamllTick).Text);
-				long angle = Convert.ToInt64(((System.Windows.Forms.TextBox)pDlg.txtTickAngle).Text);
-				double largeTickIntv =  Convert.ToDouble(((System.Windows.Forms.TextBox)pDlg.txtTickInterval).Text);
+				double fMax = Convert.ToDouble(pDlg.txtMax.Text);
+				double fMin= Convert.ToDouble(pDlg.txtMin.Text);
+				Int32 nSmallTick = Convert.ToInt32(pDlg.txtSmallTick.Text);
+				long angle = Convert.ToInt64(pDlg.txtTickAngle.Text);
+				double largeTickIntv =  Convert.ToDouble(pDlg.txtTickInterval.Text);
 
 				m_bLogScale = pDlg.radioBtnLinear.Checked==true?false:true;
 				m_bReverse = pDlg.checkBoxRevDir.Checked;
 
-				m_strLabel = ((System.Windows.Forms.TextBox)pDlg.txtLabel).Text;
+				m_strLabel = pDlg.txtLabel.Text;
 				m_nSmallTick = nSmallTick;
 
 				m_nTickStringAngle = angle;
@@ -466,11 +466,11 @@ namespace CalteBex
 					m_pGrid.MajorGridLineColor = pDlg.m_nMajorColor;
 					m_pGrid.MinorGridLineColor = pDlg.m_nMinorColor;
 
-					m_pGrid.MajorGridLineStyle = (DashStyle )((System.Windows.Forms.ListControl)pDlg.comboMajorStyle).SelectedIndex;
-					m_pGrid.MinorGridLineStyle = (DashStyle )((System.Windows.Forms.ListControl)pDlg.comboMinorStyle).SelectedIndex;
+					m_pGrid.MajorGridLineStyle = (DashStyle )pDlg.comboMajorStyle.SelectedIndex;
+					m_pGrid.MinorGridLineStyle = (DashStyle )pDlg.comboMinorStyle.SelectedIndex;
 
-					m_pGrid.MajorGridLineWidth = Convert.ToSingle(((System.Windows.Forms.TextBox)pDlg.txtMajorWidth).Text);
-					m_pGrid.MinorGridLineWidth = Convert.ToSingle(((System.Windows.Forms.TextBox)pDlg.txtMinorWidth).Text);
+					m_pGrid.MajorGridLineWidth = Convert.ToSingle(pDlg.txtMajorWidth.Text);
+					m_pGrid.MinorGridLineWidth = Convert.ToSingle(pDlg.txtMinorWidth.Text);
 
 					if(pDlg.checkBoxMajorGrid.Checked  && pDlg.checkBoxMinorGrid.Checked )
 						m_pGrid.m_nMode = 3u;
@@ -743,7 +743,7 @@ namespace CalteBex
 		}
 
 		//Do not support acute angle
-		private Int32 BigTickVaValueWidth(CRenderSetting dataSet)
+		private Int32 BigTickValueWidth(CRenderSetting dataSet)
 		{
 			string value = "";
 			Int32 i = 0, k = 0;
@@ -1040,7 +1040,7 @@ namespace CalteBex
 			}
 			else if(m_nTickValues != null && m_nTickValues.GetLength(0) > 0)
 			{
-				RenderNumbericHorizontal(dataSet, p, pen);
+				RenderNumericHorizontal(dataSet, p, pen);
 			}
 			else if(m_nAnnotation != null)
 			{
@@ -1150,7 +1150,7 @@ namespace CalteBex
 			{
 				Int32 width=0;
 				if(m_bTickString)
-					width= BigTickVaValueWidth(dataSet);
+					width= BigTickValueWidth(dataSet);
 
 				if(m_strLabel.Length == 0)
 					width += 10;
@@ -1332,7 +1332,7 @@ namespace CalteBex
 		}
     
 		//Small ticks on horizontal axis
-		private void RenderNumbericHorizontal(CRenderSetting dataSet, Point[] p, Pen innerPen)
+		private void RenderNumericHorizontal(CRenderSetting dataSet, Point[] p, Pen innerPen)
 		{
       
 			Int32 index, length;
@@ -1485,7 +1485,7 @@ namespace CalteBex
 		}
 
 		//Small ticks on Vertical axis
-		private void RenderNumbericVertical(CRenderSetting dataSet, Point[] p, Pen innerPen)
+		private void RenderNumericVertical(CRenderSetting dataSet, Point[] p, Pen innerPen)
 		{
 			long length;
 			Int32 index ,decimalLength=0;

@@ -73,7 +73,7 @@ namespace CalteBex
 			graphics.DrawLine(pen, length, m_nLocation.Y, length, m_nLocation.Bottom);
 
 			if(m_nTickValues != null && m_nTickValues.GetLength(0) > 0)
-				RenderNumbericVertical(dataSet, p, pen);
+				RenderNumericVertical(dataSet, p, pen);
 
 			if(m_strLabel != null && m_strLabel != "")
 			{

@@ -48,7 +48,7 @@ namespace CalteBex
         private System.Windows.Forms.RadioButton radioBtnLeft;
         public System.Windows.Forms.CheckBox checkBoxEndOnBigTick;
         private System.Windows.Forms.Button btnFont;
-        public System.Windows.Forms.TextBox txtSamllTick;
+        public System.Windows.Forms.TextBox txtSmallTick;
         private System.Windows.Forms.TextBox textBox13;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnOK;
@@ -117,7 +117,7 @@ namespace CalteBex
             this.radioBtnLeft = new System.Windows.Forms.RadioButton();
             this.checkBoxEndOnBigTick = new System.Windows.Forms.CheckBox();
             this.btnFont = new System.Windows.Forms.Button();
-            this.txtSamllTick = new System.Windows.Forms.TextBox();
+            this.txtSmallTick = new System.Windows.Forms.TextBox();
             this.textBox13 = new System.Windows.Forms.TextBox();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
@@ -515,12 +515,12 @@ namespace CalteBex
             this.btnFont.Text = "Font";
             this.btnFont.Click += new System.EventHandler(this.btnFont_Click);
             // 
-            // txtSamllTick
+            // txtSmallTick
             // 
-            this.txtSamllTick.Location = new System.Drawing.Point(444, 281);
-            this.txtSamllTick.Name = "txtSamllTick";
-            this.txtSamllTick.Size = new System.Drawing.Size(72, 20);
-            this.txtSamllTick.TabIndex = 60;
+            this.txtSmallTick.Location = new System.Drawing.Point(444, 281);
+            this.txtSmallTick.Name = "txtSmallTick";
+            this.txtSmallTick.Size = new System.Drawing.Size(72, 20);
+            this.txtSmallTick.TabIndex = 60;
             // 
             // textBox13
             // 
@@ -555,7 +555,7 @@ namespace CalteBex
             this.ClientSize = new System.Drawing.Size(538, 351);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
-            this.Controls.Add(this.txtSamllTick);
+            this.Controls.Add(this.txtSmallTick);
             this.Controls.Add(this.textBox13);
             this.Controls.Add(this.checkBoxEndOnBigTick);
             this.Controls.Add(this.btnFont);
@@ -607,7 +607,7 @@ namespace CalteBex
             Int32 nSmallTick;
             Int64 nAngle;
             if (!Double.TryParse(txtMin.Text, out nMin) || !Double.TryParse(txtMax.Text, out nMax) || !Single.TryParse(txtTickInterval.Text, out nIncrement)
-              || !Int32.TryParse(txtSamllTick.Text, out nSmallTick) || !Int64.TryParse(txtTickAngle.Text, out nAngle)
+              || !Int32.TryParse(txtSmallTick.Text, out nSmallTick) || !Int64.TryParse(txtTickAngle.Text, out nAngle)
               || !Single.TryParse(txtMajorWidth.Text, out nWidth) || !Single.TryParse(txtMinorWidth.Text, out nWidth))
             {
               MessageBeep(0);

@@ -425,15 +425,15 @@ namespace CalteBex
 			param.m_nMode = (double)para[0];
 			for (int j = 0; j < m_nNumberOfPoints - 1; j++)
 			{
-				int num = 1;
+				int run = 1;
 				while (j < m_nNumberOfPoints - 1 && (double)para[j] == (double)para[j+1])
 				{
-					num++;
+					run++;
 					j++;
 				}
-				if (num > count)
+				if (run > count)
 				{
-					count = num;
+					count = run;
 					param.m_nMode = (double)para[j];
 				}
 			}

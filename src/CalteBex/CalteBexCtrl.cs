@@ -385,7 +385,6 @@ namespace CalteBex
                         {
                             if (m_nStartPoint.X != -999)
                             {
-                                Graphics gs = e.Graphics;
                                 Color color = m_nScene.RenderSetting.HLColor;
                                 uint argb = (uint)color.ToArgb();
                                 argb = (argb & 0xFFFFFF) + (uint)0xA0000000;
@@ -401,7 +400,6 @@ namespace CalteBex
                         {
                             if (m_nStartPoint.X != -999)
                             {
-                                Graphics gs = e.Graphics;
                                 Color color = m_nScene.RenderSetting.HLColor;
                                 uint argb = (uint)color.ToArgb();
                                 argb = (argb & 0xFFFFFF) + (uint)0xA0000000;
@@ -441,8 +439,6 @@ namespace CalteBex
         {
             lock (this)
             {
-                Rectangle rectPosnn = ClientRectangle;
-                rectPosnn.Offset(rectPosnn.Left, rectPosnn.Top);
                 Invalidate();
 
             }
@@ -460,23 +456,23 @@ namespace CalteBex
 		}
 		void CurveProperty()
 		{
-			ConfigDlg m_nConfig = new ConfigDlg(Scene);
-			m_nConfig.m_nFont = Scene.RenderSetting.CurFont;
-			m_nConfig.txtBKImage.Text = Scene.BackImage;
-			m_nConfig.checkBoxLegend.Checked = (Scene.Geom.LegendPos==-1 ? false:true);
-			m_nConfig.m_nLegendPosition = Scene.Geom.LegendPos;
-			m_nConfig.m_nCursor = Scene.m_pCursor.m_nCursor;
-			m_nConfig.m_nForeGround = Scene.RenderSetting.FontColor;	
+			ConfigDlg dlg = new ConfigDlg(Scene);
+			dlg.m_nFont = Scene.RenderSetting.CurFont;
+			dlg.txtBKImage.Text = Scene.BackImage;
+			dlg.checkBoxLegend.Checked = (Scene.Geom.LegendPos==-1 ? false:true);
+			dlg.m_nLegendPosition = Scene.Geom.LegendPos;
+			dlg.m_nCursor = Scene.m_pCursor.m_nCursor;
+			dlg.m_nForeGround = Scene.RenderSetting.FontColor;	
 
-			m_nConfig.txtSampleInterval.Text = Scene.SampleInterval.ToString();
-			m_nConfig.txtStartValue.Text = Scene.StartValue.ToString();
+			dlg.txtSampleInterval.Text = Scene.SampleInterval.ToString();
+			dlg.txtStartValue.Text = Scene.StartValue.ToString();
 			if(BackGroundStyle==0)
 			{
 				BackGroundStyle = 1;
 			}
 
 	
-			if(m_nConfig.ShowDialog() == DialogResult.OK)
+			if(dlg.ShowDialog() == DialogResult.OK)
 			{			
 				Scene.Dirty = true;
 				Invalidate();
@@ -529,7 +525,6 @@ namespace CalteBex
 				m_nAnnotation = pDrawItem.Type;
 				Scene.m_pCursor.m_pMarker = pDrawItem;
                 Scene.m_nPickingMode = pickingFlags.pickingAnnotation;
-				pDrawItem.Index.ToString();
 				Scene.Dirty = true;
 			}
 		}
@@ -613,9 +608,7 @@ namespace CalteBex
                         {
                             Scene.m_nCurCursor = CursorType.BY_CURSOR_POINT;
                             CPointSet w_pCurve = m_nScene.Cursor.m_pCur;
-                            CCurveProperty w_pCurveProp = (CCurveProperty)w_pCurve.Property;
                             m_nScene.SetCurrent(w_pCurve);
-                            string strName = Scene.m_pCursor.m_pCur.Name;
                             if (w_pCurve.HitCheck(myPt.X, myPt.Y, m_nScene.RenderSetting))
                                 m_nScene.Cursor.m_nDataIndex = m_nScene.RenderSetting.MouseIndex;
                             break;
@@ -886,7 +879,6 @@ namespace CalteBex
                         {
                             if (Scene.m_pCursor.m_pCur != null)
                             {
-                                CCurveProperty cp = (CCurveProperty)Scene.m_pCursor.m_pCur.Property;
                                 uint nMode = Scene.RenderSetting.Mode;
                                 if (nMode == CRenderSetting.modeTrace) //bites mode
                                     return;
@@ -1060,8 +1052,8 @@ namespace CalteBex
 					tmpString = "CurveName: " + strName;
 					MyOutStream.WriteLine(tmpString);
 					tmpString = "";
-					int num = pCurve.NumberOfPoints;
-					for(i=0; i<num; i++)
+					int count = pCurve.NumberOfPoints;
+					for(i=0; i<count; i++)
 					{
 						tmpString = pCurve.X[i].ToString("g15") + "," + pCurve.Y[i].ToString("g15");
 						MyOutStream.WriteLine(tmpString);
@@ -1158,7 +1150,6 @@ namespace CalteBex
                         if (m_nScene.Cursor.m_nDataIndex != -1)
                         {
                             CPointSet pCur = m_nScene.Cursor.m_pCur;
-                            CCurveProperty cp = (CCurveProperty)pCur.Property;
                             m_nScene.RenderSetting.Screen2World(myPt, ref pt);
                             if (pCur.IsSimpleCurve())
                             {
@@ -1168,22 +1159,18 @@ namespace CalteBex
                                 {
                                     m_nScene.Cursor.m_nDataIndex = newIdx;
                                     int d = newIdx - idx;
-                                    string strName = pCur.Name;
-                                    double dd = pCur.XValue(newIdx);
                                     int i;
                                     short state = 0;
                                     double yy = pt.Y;
                                     if (d < 0)
                                         for (i = newIdx; i <= idx; i++)
                                         {
-                                            dd = pCur.XValue(i);
                                             if (state == 0)
                                                 pCur.Y[i] = yy;
                                         }
                                     else
                                         for (i = idx; i <= newIdx; i++)
                                         {
-                                            dd = pCur.XValue(i);
                                             if (state == 0)
                                                 pCur.Y[i] = yy;
                                         }
@@ -1267,7 +1254,6 @@ namespace CalteBex
 	
 				PointF ptOnCurve = new PointF();
 				dlg.m_pMarker.Index = (int)Scene.Cursor.m_pCur.PointOnCurve(Scene.Cursor.m_nCursorS, Scene.hAxis, Scene.vAxis, ref ptOnCurve);
-				pDrawItem.Index.ToString();
 				Scene.Cursor.m_pCur.AddItem(dlg.m_pMarker);
 				Scene.Dirty = true;
 				Invalidate();
@@ -1313,7 +1299,6 @@ namespace CalteBex
 			{
 					
 				CPointSet pCur = (CPointSet)myEnumerator.Current;
-				CCurveProperty curProp = (CCurveProperty)pCur.Property;
 				CAxis pax = Scene.InternalGetAxis(-1);
 				item = pCur.GetMarker(point, Scene.hAxis, pax);
 				if(item != null)
@@ -1337,16 +1322,12 @@ namespace CalteBex
             while (myEnumerator.MoveNext() && wCursor.m_nDataIndex == -2)
 			{
 				CPointSet pCur = (CPointSet)myEnumerator.Current;
-				CCurveProperty curProp = (CCurveProperty)pCur.Property;
 				CAxis pax = Scene.InternalGetAxis(-1);
 				resultIdx = (int)pCur.PointOnCurve(point, Scene.hAxis, pax, ref ptTemp);
                 wCursor.m_nDataIndex = resultIdx;
 				if( resultIdx > -1)
 				{
-					string vsName;
-					vsName = pCur.Name;
                     wCursor.m_pCur = pCur;
-                    wCursor.m_nDataIndex = resultIdx;
                     wCursor.m_nDataIndex = resultIdx;
                     Scene.m_nPrevIndex = resultIdx;		//save new hit info
 					myPt.X = (float)pCur.XValue(resultIdx);
@@ -1363,7 +1344,6 @@ namespace CalteBex
             if (wCursor.m_nDataIndex != -2)
 				return true;
 
-            Graphics gsp = this.CreateGraphics();
 			
 			if( Scene.MarkerList.Count != 0 )
 			{
@@ -1387,7 +1367,6 @@ namespace CalteBex
 					}
 				}
 			}
-			gsp.Dispose();
 			// end of the text hit test			
 
 			return bReturn;
@@ -1570,10 +1549,10 @@ namespace CalteBex
 				{
 					FileStream MyFile = new FileStream(openDlg.FileName+".memo",FileMode.Open, FileAccess.Read, FileShare.None); //open a "read" file stream
 					StreamReader MyInStream = new StreamReader(MyFile); //create a reading stream
-					int num = Convert.ToInt32(MyInStream.ReadLine());
+					int count = Convert.ToInt32(MyInStream.ReadLine());
 					MyInStream.Close();
 					MyFile.Close();
-					for(int i=0;i<num;i++)
+					for(int i=0;i<count;i++)
 						Scene.Objects.Add(bf.Deserialize(file));
 				}
 				catch(Exception ex)
@@ -1752,10 +1731,6 @@ namespace CalteBex
 
 				if(dlg.ShowDialog() == DialogResult.OK)
 				{
-					string name = dlg.txtFuncX.Text.Trim();
-					name = dlg.txtFuncY.Text.Trim();
-					name = dlg.txtFuncXY.Text.Trim();
-					name = dlg.txtFuncYX.Text.Trim();
 					
 					if(	dlg.txtFuncX.Text.Length == 0 &&
 						dlg.txtFuncY.Text.Length == 0 &&
@@ -1778,10 +1753,10 @@ namespace CalteBex
 				dlg.txtEnd.Text = Scene.m_Zoom[0].m_nXmax.ToString();
 
 
-				int num = Scene.selCur.Count;
-				if(num!=0)
+				int nCurves = Scene.selCur.Count;
+				if(nCurves!=0)
 				{
-					for(int i=0; i<num; i++)
+					for(int i=0; i<nCurves; i++)
 					{
 						dlg.comboBoxName.Items.Add(((CPointSet)Scene.selCur[i]).Name);
 						dlg.comboBoxName.SelectedIndex = 0;
@@ -1797,22 +1772,22 @@ namespace CalteBex
 					sampleInt = Convert.ToDouble(dlg.txtInterval.Text);
 					start = Convert.ToDouble(dlg.txtStart.Text);
 					end = Convert.ToDouble(dlg.txtEnd.Text);
-					int num2 = (int)((end - start)/ sampleInt + 1);
+					int nSamples = (int)((end - start)/ sampleInt + 1);
 					double time = 0;
 					double startValue;
-					double[] FuncX = new double[num2];
+					double[] FuncX = new double[nSamples];
 					MathParser math = new MathParser();
 					string cFuncX = dlg.txtFuncX.Text;
 					string curName =dlg.txtName.Text;
 					if(dlg.chkBoxCurve.Checked)
 					{
-						double[] wCurvesArray = new double[num];
+						double[] wCurvesArray = new double[nCurves];
 						startValue = Scene.StartValue;
 						wCurvesArray[0] = startValue;
 						math.ParseMathExpress(cFuncX, 1, wCurvesArray, ref time, true);
-						for(int i=0; i<num2; i++)
+						for(int i=0; i<nSamples; i++)
 						{
-							for(int j=0;j<num;j++)
+							for(int j=0;j<nCurves;j++)
 							{
 								wCurvesArray[j] = ((CPointSet)Scene.selCur[j]).Y[i];
 							}
@@ -1825,7 +1800,7 @@ namespace CalteBex
 						startValue = Scene.StartValue;
 						wVariables[0] = startValue;
 						math.ParseMathExpress(cFuncX, 1, wVariables, ref time, true);
-						for(int i=0; i<num2; i++)
+						for(int i=0; i<nSamples; i++)
                         {
 							wVariables[0] = start + i*sampleInt;
 							FuncX[i] = math.Evaluate(wVariables);

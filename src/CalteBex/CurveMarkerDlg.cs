@@ -43,7 +43,7 @@ namespace CalteBex
                 return;
             }
             string item = this.txtLabel.Text;
-            bool flag = true;
+            bool bNewName = true;
             if (m_pNameList.Count != 0)
             {
                 item = this.comboLabel.Text;
@@ -52,12 +52,12 @@ namespace CalteBex
                     if (m_pNameList.Contains(item))
                     {
                         MessageBox.Show("Please try another name.", "Name Exists.");
-                        flag = false;
+                        bNewName = false;
                         break;
                     }
                 }
             }
-            if (flag)
+            if (bNewName)
             {
                 m_pNameList.Add(item);
                 this.m_pMarker.Name = item;
@@ -156,9 +156,9 @@ namespace CalteBex
             this.checkBoxLabel = new CheckBox();
             this.groupBoxSymbol.SuspendLayout();
             base.SuspendLayout();
-            this.txtSize.Location = new Point(160, 0x27);
+            this.txtSize.Location = new Point(160, 39);
             this.txtSize.Name = "txtSize";
-            this.txtSize.Size = new Size(0x4f, 20);
+            this.txtSize.Size = new Size(79, 20);
             this.txtSize.TabIndex = 1;
             this.txtSize.Text = "5";
             this.groupBoxSymbol.Controls.Add(this.txtSize);
@@ -167,86 +167,86 @@ namespace CalteBex
             this.groupBoxSymbol.Controls.Add(this.textBox9);
             this.groupBoxSymbol.Location = new Point(12, 12);
             this.groupBoxSymbol.Name = "groupBoxSymbol";
-            this.groupBoxSymbol.Size = new Size(0xf7, 70);
+            this.groupBoxSymbol.Size = new Size(247, 70);
             this.groupBoxSymbol.TabIndex = 0;
             this.groupBoxSymbol.TabStop = false;
             this.groupBoxSymbol.Text = "Symbol";
             this.textBox1.BackColor = SystemColors.Control;
             this.textBox1.BorderStyle = BorderStyle.None;
-            this.textBox1.Location = new Point(0x33, 0x13);
+            this.textBox1.Location = new Point(51, 19);
             this.textBox1.Name = "textBox1";
-            this.textBox1.Size = new Size(0x31, 13);
+            this.textBox1.Size = new Size(49, 13);
             this.textBox1.TabIndex = 2;
             this.textBox1.Text = "Type";
             this.comboType.Items.AddRange(new object[] { "CIRCLE", "FILLEDCIRCLE", "SQUARE", "FILLEDSQUARE", "TRIANGLE", "FILLEDTRIANGLE", "PLUS", "CROSS ", "DIAMOND ", "FILLEDDIAMOND", "NONE", "LINE" });
-            this.comboType.Location = new Point(6, 0x26);
+            this.comboType.Location = new Point(6, 38);
             this.comboType.Name = "comboType";
-            this.comboType.Size = new Size(0x79, 0x15);
+            this.comboType.Size = new Size(121, 21);
             this.comboType.TabIndex = 0;
             this.textBox9.BackColor = SystemColors.Control;
             this.textBox9.BorderStyle = BorderStyle.None;
-            this.textBox9.Location = new Point(0xbf, 0x13);
+            this.textBox9.Location = new Point(191, 19);
             this.textBox9.Name = "textBox9";
-            this.textBox9.Size = new Size(0x30, 13);
+            this.textBox9.Size = new Size(48, 13);
             this.textBox9.TabIndex = 3;
             this.textBox9.Text = "Size";
-            this.txtLabel.Location = new Point(0x30, 0xa8);
+            this.txtLabel.Location = new Point(48, 168);
             this.txtLabel.Name = "txtLabel";
-            this.txtLabel.Size = new Size(0xd1, 20);
-            this.txtLabel.TabIndex = 0x26;
+            this.txtLabel.Size = new Size(209, 20);
+            this.txtLabel.TabIndex = 38;
             this.txtLabel.Text = "";
-            this.btnOK.Location = new Point(0x40, 200);
+            this.btnOK.Location = new Point(64, 200);
             this.btnOK.Name = "btnOK";
-            this.btnOK.TabIndex = 0x25;
+            this.btnOK.TabIndex = 37;
             this.btnOK.Text = "OK";
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
             this.textBox6.BackColor = SystemColors.Control;
             this.textBox6.BorderStyle = BorderStyle.None;
-            this.textBox6.Location = new Point(0x10, 0xa8);
+            this.textBox6.Location = new Point(16, 168);
             this.textBox6.Name = "textBox6";
-            this.textBox6.Size = new Size(0x23, 13);
-            this.textBox6.TabIndex = 0x1b;
+            this.textBox6.Size = new Size(35, 13);
+            this.textBox6.TabIndex = 27;
             this.textBox6.Text = "Label";
             this.textBox5.BackColor = SystemColors.Control;
             this.textBox5.BorderStyle = BorderStyle.None;
-            this.textBox5.Location = new Point(0xa1, 0x68);
+            this.textBox5.Location = new Point(161, 104);
             this.textBox5.Name = "textBox5";
-            this.textBox5.Size = new Size(0x25, 13);
-            this.textBox5.TabIndex = 0x1a;
+            this.textBox5.Size = new Size(37, 13);
+            this.textBox5.TabIndex = 26;
             this.textBox5.Text = "Color";
-            this.btnCancel.Location = new Point(0x90, 200);
+            this.btnCancel.Location = new Point(144, 200);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.TabIndex = 40;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             this.checkBoxDataPt.Enabled = false;
-            this.checkBoxDataPt.Location = new Point(0x12, 0x63);
+            this.checkBoxDataPt.Location = new Point(18, 99);
             this.checkBoxDataPt.Name = "checkBoxDataPt";
-            this.checkBoxDataPt.Size = new Size(0x5d, 0x11);
-            this.checkBoxDataPt.TabIndex = 0x29;
+            this.checkBoxDataPt.Size = new Size(93, 17);
+            this.checkBoxDataPt.TabIndex = 41;
             this.checkBoxDataPt.Text = "On Data Point";
-            this.comboLabel.Location = new Point(0x30, 0xa8);
+            this.comboLabel.Location = new Point(48, 168);
             this.comboLabel.Name = "comboLabel";
-            this.comboLabel.Size = new Size(0xd1, 0x15);
+            this.comboLabel.Size = new Size(209, 21);
             this.comboLabel.TabIndex = 2;
             this.btnColor.Automatic = "Automatic";
             this.btnColor.Color = Color.Transparent;
-            this.btnColor.Location = new Point(0xd1, 0x63);
+            this.btnColor.Location = new Point(209, 99);
             this.btnColor.MoreColors = "More Colors...";
             this.btnColor.Name = "btnColor";
-            this.btnColor.Size = new Size(50, 0x17);
-            this.btnColor.TabIndex = 0x23;
+            this.btnColor.Size = new Size(50, 23);
+            this.btnColor.TabIndex = 35;
             this.btnColor.Click += new EventHandler(this.btnColor_Click);
             this.btnColor.Changed += new EventHandler(this.btnColor_Change);
             this.checkBoxLabel.Checked = true;
             this.checkBoxLabel.CheckState = CheckState.Checked;
-            this.checkBoxLabel.Location = new Point(0x10, 0x80);
+            this.checkBoxLabel.Location = new Point(16, 128);
             this.checkBoxLabel.Name = "checkBoxLabel";
-            this.checkBoxLabel.Size = new Size(0x5d, 0x11);
-            this.checkBoxLabel.TabIndex = 0x2b;
+            this.checkBoxLabel.Size = new Size(93, 17);
+            this.checkBoxLabel.TabIndex = 43;
             this.checkBoxLabel.Text = "Label On";
             base.AutoScaleBaseSize = new Size(5, 13);
-            base.ClientSize = new Size(0x113, 230);
+            base.ClientSize = new Size(275, 230);
             base.Controls.Add(this.checkBoxLabel);
             base.Controls.Add(this.comboLabel);
             base.Controls.Add(this.checkBoxDataPt);
