@@ -678,10 +678,10 @@ namespace CalteBex
 
                     byte[]		types			= new byte[4];
 
-                    types[0]					= (byte)0; // move to is single element path
-                    types[1]					= (byte)1;
-                    types[2]					= (byte)1;
-                    types[3]					= (byte)1;
+                    types[0]					= 0; // move to is single element path
+                    types[1]					= 1;
+                    types[2]					= 1;
+                    types[3]					= 1;
 
                     GraphicsPath path			= new GraphicsPath( pts, types );
                     PathGradientBrush grBrush	= new PathGradientBrush(path );
@@ -732,10 +732,10 @@ namespace CalteBex
 			#region  Path Gradient Brush test
 			byte[] types				= new byte[4];
 
-			types[0]					= (byte)0; // move to is single element path
-			types[1]					= (byte)1;
-			types[2]					= (byte)1;
-			types[3]					= (byte)1;
+			types[0]					= 0; // move to is single element path
+			types[1]					= 1;
+			types[2]					= 1;
+			types[3]					= 1;
 
 			Point[] pts					= new Point[4];
 

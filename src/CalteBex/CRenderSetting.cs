@@ -241,7 +241,7 @@ namespace CalteBex
                 return mode;
             }
             set {
-                m_nMode &= (uint)(0xfffffff0);
+                m_nMode &= 0xfffffff0;
                 m_nMode |= value;
             }
         }

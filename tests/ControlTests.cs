@@ -13,13 +13,13 @@ using Xunit;
 
 namespace CalteBex.Tests
 {
-	// each menu and mouse job of the control, run as a user runs it
-	public class JobTests : IDisposable
+	// each menu and mouse action of the control, run as a user runs it
+	public class ControlTests : IDisposable
 	{
 		CalteBexCtrl ctrl;
-		string dir = Path.Combine(Path.GetTempPath(), "caltebex.jobs-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "caltebex.control-" + Guid.NewGuid().ToString("N"));
 
-		public JobTests()
+		public ControlTests()
 		{
 			Directory.CreateDirectory(dir);
 		}
@@ -33,7 +33,7 @@ namespace CalteBex.Tests
 
 		static string Data(string name)
 		{
-			return Path.Combine(Path.GetDirectoryName(typeof(JobTests).Assembly.Location), "data", name);
+			return Path.Combine(Path.GetDirectoryName(typeof(ControlTests).Assembly.Location), "data", name);
 		}
 
 		void Import(Action<ImportDlg> choose, string file = "curves.csv")
@@ -272,7 +272,7 @@ namespace CalteBex.Tests
 		public void ArrowAnnotationGoesFromPressToRelease()
 		{
 			ctrl = Ui.NewChart();
-			SlipTests.Annotate(ctrl, "Point", Ui.At(ctrl, 20, 30), Ui.At(ctrl, 40, 70));
+			FunctionAndAnnotationTests.Annotate(ctrl, "Point", Ui.At(ctrl, 20, 30), Ui.At(ctrl, 40, 70));
 			CDrawItem arrow = (CDrawItem)ctrl.Scene.Objects[2];
 			Assert.Equal(BYDrawItemType.ArrowMarker, arrow.Type);
 			Assert.InRange(arrow.m_nPosition[0], 19, 21);

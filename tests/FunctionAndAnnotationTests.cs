@@ -7,7 +7,7 @@ using Xunit;
 
 namespace CalteBex.Tests
 {
-	public class SlipTests
+	public class FunctionAndAnnotationTests
 	{
 		static double[] Evaluate(string expr)
 		{
