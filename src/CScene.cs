@@ -1421,7 +1421,7 @@ namespace CalteBex
                                 m_nVAxis2.Maximum);
                     switch (m_pSetting.Mode)
                     {
-                        case 4 : 
+                        case CRenderSetting.modeBar : 
                             // draw each bars are drawn in a group layout. 
                         {
                             foreach (CRenderObj pObj in m_ListObjs)
@@ -1440,9 +1440,9 @@ namespace CalteBex
                         }
                             break;
 
-                        case 1 :
-                        case 3 :
-                        case 9 : // draw the graphic on secondary Y axis
+                        case CRenderSetting.modeNormal :
+                        case CRenderSetting.modeCrossSection :
+                        case CRenderSetting.modeDistribution : // draw the graphic on secondary Y axis
                         {
                             foreach (CRenderObj pObj in m_ListObjs)
                             {
@@ -1481,7 +1481,7 @@ namespace CalteBex
 
                     switch (m_pSetting.Mode)
                     {
-                        case 4 : 
+                        case CRenderSetting.modeBar : 
                             //the curve and bar are drawn in group layout
                         {
                             foreach (CRenderObj pObj in m_ListObjs)
@@ -1499,9 +1499,9 @@ namespace CalteBex
                         }
                             break;
 
-                        case 1 :
-                        case 3 :
-                        case 9 : // draw the graphic on primary Y axis
+                        case CRenderSetting.modeNormal :
+                        case CRenderSetting.modeCrossSection :
+                        case CRenderSetting.modeDistribution : // draw the graphic on primary Y axis
                         {
                             foreach (CRenderObj pObj in m_ListObjs)
                             {
@@ -1537,7 +1537,7 @@ namespace CalteBex
 
                 //draw picking cursor
                 if (m_pSetting.IsMode((uint)DrawingMode.BY_ALLOW_PICK) &&
-                    m_nCurCursor != 0)
+                    m_nCurCursor != CursorType.BY_CURSOR_NONE)
                 {
                     g.SetClip(m_nGeom.m_nTotal);
                     CursorUpdate(g);
@@ -1582,7 +1582,7 @@ namespace CalteBex
 
             if (m_pSetting.YasX)
             {
-                if (m_pCursor.CursorPoint.Y != -999.25)
+                if (m_pCursor.CursorPoint.Y != BYConstants.BYUNDEFINEDFLOAT)
                 {
                     m_pSetting.World2Screen( m_pCursor.CursorPoint, ref pt);
                     m_pCursor.m_nCursorS.X			= pt.Y ;
@@ -1593,7 +1593,7 @@ namespace CalteBex
             }
             else
             {
-                if (m_pCursor.CursorPoint.X != -999.25)
+                if (m_pCursor.CursorPoint.X != BYConstants.BYUNDEFINEDFLOAT)
                 {
                     m_pSetting.World2Screen(m_pCursor.CursorPoint, ref pt);
                     m_pCursor.m_nCursorS.X			= pt.X;

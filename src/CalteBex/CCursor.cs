@@ -32,8 +32,8 @@ namespace CalteBex
 		{
 			m_nCursorS.X = -999;
 			m_nCursorS.Y = 0;
-			m_nCursorW.X = (float)-999.25;
-			m_nCursorW.Y = (float)-999.25;
+			m_nCursorW.X = BYConstants.BYUNDEFINEDFLOAT;
+			m_nCursorW.Y = BYConstants.BYUNDEFINEDFLOAT;
 		}
 
         public void FitInsideRect(System.Drawing.Rectangle rect)
