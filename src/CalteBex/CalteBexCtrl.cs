@@ -244,13 +244,13 @@ namespace CalteBex
             ModifyCurve.Click += new System.EventHandler(this.ModifyCurve_Click);
             AddNoise.Index = 4;
             AddNoise.Text = "Add Noise";
-            AddNoise.Click += new System.EventHandler(this.addNoiseToolStripMenuItem_Click);
+            AddNoise.Click += new System.EventHandler(this.AddNoise_Click);
             DeleteCurve.Index = 5;
             DeleteCurve.Text = "Delete Curve";
             DeleteCurve.Click += new System.EventHandler(this.DeleteCurve_Click);
             Smooth.Index = 6;
             Smooth.Text = "Smooth";
-            Smooth.Click += new System.EventHandler(this.smoothToolStripMenuItem_Click);
+            Smooth.Click += new System.EventHandler(this.Smooth_Click);
             this.AllowDrop = true;
             this.Name = "CalteBexCtrl";
             this.Size = new System.Drawing.Size(268, 174);
@@ -1381,7 +1381,7 @@ namespace CalteBex
 		{
 		}
 
-		private void addNoiseToolStripMenuItem_Click(object sender, EventArgs e)
+		private void AddNoise_Click(object sender, EventArgs e)
 		{
 			CPointSet pCurve = Scene.Cursor.m_pCur;
 			CSimpleStatistics wStats = new CSimpleStatistics();
@@ -1396,7 +1396,7 @@ namespace CalteBex
 			Invalidate();
 		}
 
-		private void smoothToolStripMenuItem_Click(object sender, EventArgs e)
+		private void Smooth_Click(object sender, EventArgs e)
 		{
 			CPointSet pCurve = Scene.Cursor.m_pCur;
 			double[] y = (double[])pCurve.Y.Clone();
