@@ -1453,63 +1453,63 @@ namespace CalteBex
 		{
 			object sender = new object();
 			EventArgs e = new EventArgs();
-			switch( (CalteBexActionFlags)action )
+			switch( action )
 			{
-				case CalteBexActionFlags.CALTEBEXIMPORT:
+				case (long)CalteBexActionFlags.CALTEBEXIMPORT:
 					this.Import_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXEXPORT:
+				case (long)CalteBexActionFlags.CALTEBEXEXPORT:
 					this.Export2_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXOPEN:
+				case (long)CalteBexActionFlags.CALTEBEXOPEN:
 					this.Open_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXSAVE:
+				case (long)CalteBexActionFlags.CALTEBEXSAVE:
 					this.Save_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXGRADIENT:
+				case (long)CalteBexActionFlags.CALTEBEXGRADIENT:
 					this.AddGradient_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXCORRELATION:
+				case (long)CalteBexActionFlags.CALTEBEXCORRELATION:
 					this.Correlation_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXSAVEIMAGE:
+				case (long)CalteBexActionFlags.CALTEBEXSAVEIMAGE:
 					this.SaveImage_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXPRINT:
+				case (long)CalteBexActionFlags.CALTEBEXPRINT:
 					this.Print_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXPROPERTY:
+				case (long)CalteBexActionFlags.CALTEBEXPROPERTY:
 					this.Property_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXZOOMIN:
+				case (long)CalteBexActionFlags.CALTEBEXZOOMIN:
 					this.ZoomIn2_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXZOOMOUT:
+				case (long)CalteBexActionFlags.CALTEBEXZOOMOUT:
 					this.ZoomOut_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXRESET:
+				case (long)CalteBexActionFlags.CALTEBEXRESET:
 					this.Reset_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXAREAPICK:
+				case (long)CalteBexActionFlags.CALTEBEXAREAPICK:
 					this.PickingArea_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXANNOTATION:
+				case (long)CalteBexActionFlags.CALTEBEXANNOTATION:
 					this.AddAnnotation2_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXPICKASDATA:
+				case (long)CalteBexActionFlags.CALTEBEXPICKASDATA:
 					PickAsData_Click(sender, e);
 					break;
-				case CalteBexActionFlags.CALTEBEXPAN:
+				case (long)CalteBexActionFlags.CALTEBEXPAN:
 					this.Pan_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXINTEGRATE:
+				case (long)CalteBexActionFlags.CALTEBEXINTEGRATE:
 					this.Integrate_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXCURVEPICK:
+				case (long)CalteBexActionFlags.CALTEBEXCURVEPICK:
 					this.PickingCurve_Click(sender,e);
 					break;
-				case CalteBexActionFlags.CALTEBEXGENERATECURVE:
+				case (long)CalteBexActionFlags.CALTEBEXGENERATECURVE:
 					this.GenerateCurve_Click(sender,e);
 					break;
 			}
