@@ -1328,7 +1328,6 @@ namespace CalteBex
 				if( resultIdx > -1)
 				{
                     wCursor.m_pCur = pCur;
-                    wCursor.m_nDataIndex = resultIdx;
                     Scene.m_nPrevIndex = resultIdx;		//save new hit info
 					myPt.X = (float)pCur.XValue(resultIdx);
 					myPt.Y = (float)pCur.Y[resultIdx];
